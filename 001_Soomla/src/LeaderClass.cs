@@ -1,0 +1,150 @@
+using System;
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// Medal header widgets: the trophy image, plus one name object per trophy and one type object per
+/// medal group.
+/// </summary>
+[Serializable]
+public class leaderC2
+{
+    public Image mainCuxpSprite;
+    public GameObject[] cupNames;
+    public GameObject[] cupTypes;
+}
+
+/// <summary>
+/// Drives both row prefabs: player rows via playerClass and medal headers via playersMedals. It
+/// hides its visuals while far from the shared reference position.
+/// </summary>
+public class LeaderClass : MonoBehaviour
+{
+    public leaderC playerClass;
+    public leaderC2 playersMedals;
+    public GameObject[] optimizePanel;
+    private bool storeEffect;
+    private bool leaderAct;
+
+    /// <summary>
+    /// Rows are reused, so a highlight left from an earlier fill is removed here. AddShadow must
+    /// come after this call.
+    /// </summary>
+    public void SetPlayerClass(playerRankValue playerValue)
+    {
+        this.playerClass.id = playerValue.id;
+        this.playerClass.rank.text = playerValue.rank.ToString();
+        this.playerClass.trophy.sprite = playerValue.trophy;
+        this.playerClass.name.text = playerValue.name;
+        this.playerClass.name.updateText = true;
+        this.playerClass.score.text = playerValue.score.ToString();
+
+        if (this.storeEffect)
+            RemoveShadow();
+
+        this.storeEffect = false;
+    }
+
+    /// <summary>
+    /// Each call adds another Shadow and Outline. The highlighted row is 50 high, against 40 for
+    /// plain rows.
+    /// </summary>
+    public void AddShadow()
+    {
+        this.playerClass.rank.gameObject.AddComponent<Shadow>();
+        this.playerClass.rank.gameObject.AddComponent<Outline>();
+        this.playerClass.rank.gameObject.GetComponent<Text>().fontSize = 30;
+        base.GetComponent<Image>().color = new Color(1f, 1f, 0f, 0.5019608f);
+        this.playerClass.name.gameObject.GetComponent<Text>().fontSize = 24;
+        base.GetComponent<RectTransform>().sizeDelta = new Vector2(base.GetComponent<RectTransform>().sizeDelta.x, 50f);
+        this.playerClass.score.gameObject.AddComponent<Shadow>();
+        this.playerClass.score.gameObject.AddComponent<Outline>();
+        this.playerClass.score.gameObject.GetComponent<Text>().fontSize = 40;
+        this.storeEffect = true;
+    }
+
+    public void RemoveShadow()
+    {
+        Destroy(this.playerClass.rank.gameObject.GetComponent<Shadow>());
+        Destroy(this.playerClass.rank.gameObject.GetComponent<Outline>());
+        this.playerClass.rank.gameObject.GetComponent<Text>().fontSize = 24;
+        this.playerClass.name.gameObject.GetComponent<Text>().fontSize = 20;
+        base.GetComponent<RectTransform>().sizeDelta = new Vector2(base.GetComponent<RectTransform>().sizeDelta.x, 40f);
+        base.GetComponent<Image>().color = new Color(0.09803922f, 0.09803922f, 0.09803922f, 0.6862745f);
+        Destroy(this.playerClass.score.gameObject.GetComponent<Shadow>());
+        Destroy(this.playerClass.score.gameObject.GetComponent<Outline>());
+        this.playerClass.score.gameObject.GetComponent<Text>().fontSize = 24;
+    }
+
+    /// <summary>
+    /// cupID must index cupNames and typeRankID must index cupTypes. Everything is hidden first so
+    /// exactly one of each shows.
+    /// </summary>
+    public void OnMedals(int cupID, int typeRankID, Sprite spCup)
+    {
+        this.playersMedals.mainCuxpSprite.sprite = spCup;
+
+        for (int index = 0; index < this.playersMedals.cupNames.Length; ++index)
+        {
+            this.playersMedals.cupNames[index].SetActive(false);
+
+            if (this.playersMedals.cupTypes.Length > index)
+                this.playersMedals.cupTypes[index].SetActive(false);
+        }
+
+        this.playersMedals.cupNames[cupID].SetActive(true);
+        this.playersMedals.cupTypes[typeRankID].SetActive(true);
+    }
+
+    public void SetStart()
+    {
+        // lastPos is static, so this one point is shared by every row and header.
+        lastPos = base.transform.position;
+    }
+
+    public bool xxc = false;
+    public void FixedUpdate()
+    {
+        if (xxc)
+            Debug.Log(base.transform.position.y + " , " + lastPos.y + " , " + Mathf.Abs(base.transform.position.y - lastPos.y) + " , " + (base.transform.position.y - lastPos.y));
+
+        // Visuals stay on within 400 of the shared point's y while in game, and within 7
+        // otherwise.
+        float moveThreshold = 0f;
+
+        if (GameMenu._gameMenu.inGame)
+            moveThreshold = 400f;
+        else
+            moveThreshold = 7f;
+
+        if (Mathf.Abs(base.transform.position.y - lastPos.y) < moveThreshold)
+        {
+            // leaderAct makes the panels toggle only when the state changes, not on every step.
+            if (!leaderAct)
+            {
+                bool role = true;
+
+                foreach (GameObject x in this.optimizePanel)
+                    x.SetActive(role);
+
+                base.GetComponent<Image>().enabled = role;
+                leaderAct = true;
+            }
+        }
+        else
+        {
+            if (leaderAct)
+            {
+                bool role = false;
+
+                foreach (GameObject x in this.optimizePanel)
+                    x.SetActive(role);
+
+                base.GetComponent<Image>().enabled = role;
+                leaderAct = false;
+            }
+        }
+    }
+
+    private static Vector3 lastPos = Vector3.zero;
+}
