@@ -1,5 +1,12 @@
 using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Text;
+using System.IO;
+using System.Security.Cryptography;
 using UnityEngine;
+using UnityEngine.UI;
+
 
 [System.Serializable]
 public class sfxMan
@@ -68,4 +75,918 @@ public class endG
     public UnityEngine.UI.Text bestScore;
     public UnityEngine.UI.Text totalKilled;
     public UnityEngine.UI.Text totalHeadshot;
+}
+
+
+public static class gameCenter
+{
+	public static string gameVersion;
+
+	public static bool adadAdIsAvilable;
+
+	public static string purMessage;
+
+	public static GameSecurity.StrConvert gSecurity;
+
+	public static bool updateCoins;
+
+	public static GameObject shopMenu;
+
+	public static bool inGame;
+
+	public static float pauseInSeconds;
+
+	public static int InLevelCoin;
+
+	private static int challangeID;
+
+	private static IDictionary<string, string> highscoreDictionary;
+
+	public static class leaderboard
+	{
+        public static WWW WWWUrl;
+
+        public const string hostName = "http://leaderboard.example/gameLeaderboard2.php";
+
+        public static int playerID = -1;
+
+        public static int checkingConnectionFineshed;
+
+        public static string mainStringFromServer = string.Empty;
+
+        public static string Md5Sum(string strToEncrypt)
+		{
+			UTF8Encoding utF8Encoding = new UTF8Encoding();
+			byte[] bytes = utF8Encoding.GetBytes(strToEncrypt);
+			MD5CryptoServiceProvider mD5CryptoServiceProvider = new MD5CryptoServiceProvider();
+			byte[] value = mD5CryptoServiceProvider.ComputeHash(bytes);
+			string text = string.Empty;
+			for (int i = 0; i < value.Length; i++)
+			{
+				text += Convert.ToString(value[i], 16).PadLeft(2, '0');
+			}
+			return text.PadLeft(32, '0');
+		}
+
+		public static string userName
+		{
+			get
+			{
+				return PlayerPrefs.GetString("userName", string.Empty);
+			}
+			set
+			{
+				PlayerPrefs.SetString("userName", value);
+			}
+		}
+
+		public static IEnumerator ConnectingToServerProcessor(WWW WWWUrl)
+		{
+			// 0 means the request is still pending, 1 means a reply arrived, and 2 means the
+			// connection failed or the server reported "error : 100". Callers poll this field
+			// after the coroutine has been started.
+			checkingConnectionFineshed = 0;
+			Debug.Log("Loading...");
+			yield return WWWUrl;
+			if (WWWUrl.error == null)
+			{
+				Debug.Log(string.Empty + WWWUrl.text);
+				mainStringFromServer = WWWUrl.text;
+				checkingConnectionFineshed = 1;
+				// A reply that carries the marker still counts as a failure (2), and the marker is
+				// removed so the rest of the text can be shown.
+				if (mainStringFromServer.Contains("error : 100"))
+				{
+					mainStringFromServer = mainStringFromServer.Replace("error : 100", string.Empty);
+					checkingConnectionFineshed = 2;
+				}
+			}
+			else
+			{
+				Debug.LogWarning("Error: " + WWWUrl.error);
+				checkingConnectionFineshed = 2;
+				// This fixed message replaces the server text, so a failed request never leaves
+				// the previous reply in place.
+				mainStringFromServer = "زمان اتصال با اشکال مواجه شدید";
+			}
+			Debug.Log("Complete...");
+		}
+	}
+
+	public static class items
+	{
+		public static int killTotalEnemies
+		{
+			get
+			{
+				// Every player starts with one of each item. The count is stored encrypted, read
+				// with a cap of 999, and the setter clamps it to at least 0.
+				string defaultValue = gameCenter.gSecurity.Encrypt("1");
+				int value = gameCenter.gSecurity.DecryptToInt(PlayerPrefs.GetString("itemA", defaultValue));
+				return Mathf.Min(value, 999);
+			}
+			set
+			{
+				PlayerPrefs.SetString("itemA", gameCenter.gSecurity.Encrypt(Mathf.Max(0, value).ToString()));
+			}
+		}
+
+		public static int slowMotionItem
+		{
+			get
+			{
+				string defaultValue = gameCenter.gSecurity.Encrypt("1");
+				int value = gameCenter.gSecurity.DecryptToInt(PlayerPrefs.GetString("itemB", defaultValue));
+				return Mathf.Min(value, 999);
+			}
+			set
+			{
+				PlayerPrefs.SetString("itemB", gameCenter.gSecurity.Encrypt(Mathf.Max(0, value).ToString()));
+			}
+		}
+
+		public static int slowMotionItem_upgrade
+		{
+			get
+			{
+				string defaultValue = gameCenter.gSecurity.Encrypt("0");
+				// Upgrade levels start at 0 and are capped at 5 on read, which matches the highest
+				// case of the duration tables below.
+				int value = gameCenter.gSecurity.DecryptToInt(PlayerPrefs.GetString("itemB_u", defaultValue));
+				return Mathf.Min(value, 5);
+			}
+			set
+			{
+				PlayerPrefs.SetString("itemB_u", gameCenter.gSecurity.Encrypt(Mathf.Max(0, value).ToString()));
+			}
+		}
+
+		public static int headshotItem
+		{
+			get
+			{
+				string defaultValue = gameCenter.gSecurity.Encrypt("1");
+				int value = gameCenter.gSecurity.DecryptToInt(PlayerPrefs.GetString("itemC", defaultValue));
+				return Mathf.Min(value, 999);
+			}
+			set
+			{
+				PlayerPrefs.SetString("itemC", gameCenter.gSecurity.Encrypt(Mathf.Max(0, value).ToString()));
+			}
+		}
+
+		public static int headshotItem_upgrade
+		{
+			get
+			{
+				string defaultValue = gameCenter.gSecurity.Encrypt("0");
+				int value = gameCenter.gSecurity.DecryptToInt(PlayerPrefs.GetString("itemC_u", defaultValue));
+				return Mathf.Min(value, 5);
+			}
+			set
+			{
+				PlayerPrefs.SetString("itemC_u", gameCenter.gSecurity.Encrypt(Mathf.Max(0, value).ToString()));
+			}
+		}
+
+		public static int bulletproofItem
+		{
+			get
+			{
+				string defaultValue = gameCenter.gSecurity.Encrypt("1");
+				int value = gameCenter.gSecurity.DecryptToInt(PlayerPrefs.GetString("itemD", defaultValue));
+				return Mathf.Min(value, 999);
+			}
+			set
+			{
+				PlayerPrefs.SetString("itemD", gameCenter.gSecurity.Encrypt(Mathf.Max(0, value).ToString()));
+			}
+		}
+
+		public static int bulletproofItem_upgrade
+		{
+			get
+			{
+				string defaultValue = gameCenter.gSecurity.Encrypt("0");
+				int value = gameCenter.gSecurity.DecryptToInt(PlayerPrefs.GetString("itemD_u", defaultValue));
+				return Mathf.Min(value, 5);
+			}
+			set
+			{
+				PlayerPrefs.SetString("itemD_u", gameCenter.gSecurity.Encrypt(Mathf.Max(0, value).ToString()));
+			}
+		}
+
+		public static valueMinMax getSlowMotionTime
+		{
+			get
+			{
+				valueMinMax valueMinMax = new valueMinMax();
+				switch (slowMotionItem_upgrade)
+				{
+				case 0:
+					valueMinMax.minValue = 3;
+					valueMinMax.maxValue = 4f;
+					return valueMinMax;
+				case 1:
+					valueMinMax.minValue = 4;
+					valueMinMax.maxValue = 5f;
+					return valueMinMax;
+				case 2:
+					valueMinMax.minValue = 5;
+					valueMinMax.maxValue = 7f;
+					return valueMinMax;
+				case 3:
+					valueMinMax.minValue = 7;
+					valueMinMax.maxValue = 10f;
+					return valueMinMax;
+				case 4:
+					valueMinMax.minValue = 10;
+					valueMinMax.maxValue = 13f;
+					return valueMinMax;
+				case 5:
+					valueMinMax.minValue = 13;
+					valueMinMax.maxValue = -1f;
+					return valueMinMax;
+				default:
+					return valueMinMax;
+				}
+			}
+		}
+
+		public static valueMinMax getHeadshotTime
+		{
+			get
+			{
+				valueMinMax valueMinMax = new valueMinMax();
+				switch (headshotItem_upgrade)
+				{
+				case 0:
+					valueMinMax.minValue = 4;
+					valueMinMax.maxValue = 5f;
+					return valueMinMax;
+				case 1:
+					valueMinMax.minValue = 5;
+					valueMinMax.maxValue = 7f;
+					return valueMinMax;
+				case 2:
+					valueMinMax.minValue = 7;
+					valueMinMax.maxValue = 10f;
+					return valueMinMax;
+				case 3:
+					valueMinMax.minValue = 10;
+					valueMinMax.maxValue = 13f;
+					return valueMinMax;
+				case 4:
+					valueMinMax.minValue = 13;
+					valueMinMax.maxValue = 16f;
+					return valueMinMax;
+				case 5:
+					valueMinMax.minValue = 16;
+					valueMinMax.maxValue = -1f;
+					return valueMinMax;
+				default:
+					return valueMinMax;
+				}
+			}
+		}
+
+		public static valueMinMax getBulletproofTime
+		{
+			get
+			{
+				valueMinMax valueMinMax = new valueMinMax();
+				switch (bulletproofItem_upgrade)
+				{
+				case 0:
+					valueMinMax.minValue = 5;
+					valueMinMax.maxValue = 6f;
+					return valueMinMax;
+				case 1:
+					valueMinMax.minValue = 6;
+					valueMinMax.maxValue = 8f;
+					return valueMinMax;
+				case 2:
+					valueMinMax.minValue = 8;
+					valueMinMax.maxValue = 10f;
+					return valueMinMax;
+				case 3:
+					valueMinMax.minValue = 10;
+					valueMinMax.maxValue = 13f;
+					return valueMinMax;
+				case 4:
+					valueMinMax.minValue = 13;
+					valueMinMax.maxValue = 16f;
+					return valueMinMax;
+				case 5:
+					valueMinMax.minValue = 16;
+					valueMinMax.maxValue = -1f;
+					return valueMinMax;
+				default:
+					return valueMinMax;
+				}
+			}
+		}
+	}
+
+	public static class guns
+	{
+		/// <summary>
+		/// The selected rifle starts at 1. It is capped at 5 on read, so case 6 in the switches
+		/// below is never reached through this getter.
+		/// </summary>
+		public static int sniperSelect
+		{
+			get
+			{
+				string defaultValue = gameCenter.gSecurity.Encrypt("1");
+				int value = gameCenter.gSecurity.DecryptToInt(PlayerPrefs.GetString("sniperS", defaultValue));
+				return Mathf.Min(value, 5);
+			}
+			set
+			{
+				PlayerPrefs.SetString("sniperS", gameCenter.gSecurity.Encrypt(Mathf.Max(0, value).ToString()));
+			}
+		}
+
+		/// <summary>
+		/// The cost scales with the selected rifle, not with typeID. For example, typeID 3 with
+		/// sniperSelect 2 gives 10*2+5 = 25.
+		/// </summary>
+		public static int GetSniperCoins(int typeID)
+		{
+			int result = 0;
+			switch (typeID)
+			{
+			case 1:
+				result = 2 * sniperSelect;
+				break;
+			case 2:
+				result = 3 * sniperSelect + 2;
+				break;
+			case 3:
+				result = 10 * sniperSelect + 5;
+				break;
+			case 4:
+				result = 15 * sniperSelect + 8;
+				break;
+			case 5:
+				result = 18 * sniperSelect + 11;
+				break;
+			case 6:
+				result = 23 * sniperSelect + 14;
+				break;
+			}
+			return result;
+		}
+
+		/// <summary>
+		/// Base damage plus the upgrade level of the selected rifle times a per-type factor. For
+		/// example, typeID 2 with sniperSelect 1 and upgrade 3 gives 60 + 3*13 = 99.
+		/// </summary>
+		public static int GetSniperDamage(int typeID)
+		{
+			int result = 0;
+			int getGunUpgrade = gameCenter.guns.getGunUpgrade;
+			switch (typeID)
+			{
+			case 1:
+				result = 30 + getGunUpgrade * (7 * sniperSelect);
+				break;
+			case 2:
+				result = 60 + getGunUpgrade * (13 * sniperSelect);
+				break;
+			case 3:
+				result = 390 + getGunUpgrade * (30 * sniperSelect);
+				break;
+			case 4:
+				result = 495 + getGunUpgrade * (41 * sniperSelect);
+				break;
+			case 5:
+				result = 540 + getGunUpgrade * (45 * sniperSelect);
+				break;
+			case 6:
+				result = 620 + getGunUpgrade * (55 * sniperSelect);
+				break;
+			}
+			return result;
+		}
+
+		/// <summary>
+		/// Returns the upgrade count of the selected rifle, or 0 for any selection outside 1..6.
+		/// </summary>
+		public static int getGunUpgrade
+		{
+			get
+			{
+				int result = 0;
+				switch (sniperSelect)
+				{
+				case 1:
+					result = sniperSVD;
+					break;
+				case 2:
+					result = sniperSV98;
+					break;
+				case 3:
+					result = sniperType88;
+					break;
+				case 4:
+					result = sniperSteyrHs50;
+					break;
+				case 5:
+					result = sniperNew_01;
+					break;
+				case 6:
+					result = sniperNew_02;
+					break;
+				}
+				return result;
+			}
+		}
+
+		public static int sniperSVD
+		{
+			get
+			{
+				string defaultValue = gameCenter.gSecurity.Encrypt("0");
+				int value = gameCenter.gSecurity.DecryptToInt(PlayerPrefs.GetString("sniper1", defaultValue));
+				return Mathf.Min(value, 15);
+			}
+			set
+			{
+				PlayerPrefs.SetString("sniper1", gameCenter.gSecurity.Encrypt(Mathf.Max(0, value).ToString()));
+			}
+		}
+
+		public static int sniperSV98
+		{
+			get
+			{
+				// Every rifle except the first defaults to -1. The setter clamps to 0, so -1 is
+				// only ever seen before the first write.
+				string defaultValue = gameCenter.gSecurity.Encrypt("-1");
+				int value = gameCenter.gSecurity.DecryptToInt(PlayerPrefs.GetString("sniper2", defaultValue));
+				return Mathf.Min(value, 15);
+			}
+			set
+			{
+				PlayerPrefs.SetString("sniper2", gameCenter.gSecurity.Encrypt(Mathf.Max(0, value).ToString()));
+			}
+		}
+
+		public static int sniperType88
+		{
+			get
+			{
+				string defaultValue = gameCenter.gSecurity.Encrypt("-1");
+				int value = gameCenter.gSecurity.DecryptToInt(PlayerPrefs.GetString("sniper3", defaultValue));
+				return Mathf.Min(value, 15);
+			}
+			set
+			{
+				PlayerPrefs.SetString("sniper3", gameCenter.gSecurity.Encrypt(Mathf.Max(0, value).ToString()));
+			}
+		}
+
+		public static int sniperSteyrHs50
+		{
+			get
+			{
+				string defaultValue = gameCenter.gSecurity.Encrypt("-1");
+				int value = gameCenter.gSecurity.DecryptToInt(PlayerPrefs.GetString("sniper4", defaultValue));
+				return Mathf.Min(value, 15);
+			}
+			set
+			{
+				PlayerPrefs.SetString("sniper4", gameCenter.gSecurity.Encrypt(Mathf.Max(0, value).ToString()));
+			}
+		}
+
+		public static int sniperNew_01
+		{
+			get
+			{
+				string defaultValue = gameCenter.gSecurity.Encrypt("-1");
+				int value = gameCenter.gSecurity.DecryptToInt(PlayerPrefs.GetString("sniper5", defaultValue));
+				return Mathf.Min(value, 15);
+			}
+			set
+			{
+				PlayerPrefs.SetString("sniper5", gameCenter.gSecurity.Encrypt(Mathf.Max(0, value).ToString()));
+			}
+		}
+
+		public static int sniperNew_02
+		{
+			get
+			{
+				string defaultValue = gameCenter.gSecurity.Encrypt("-1");
+				int value = gameCenter.gSecurity.DecryptToInt(PlayerPrefs.GetString("sniper6", defaultValue));
+				return Mathf.Min(value, 15);
+			}
+			set
+			{
+				PlayerPrefs.SetString("sniper6", gameCenter.gSecurity.Encrypt(Mathf.Max(0, value).ToString()));
+			}
+		}
+	}
+
+	public static class purchaseItems
+	{
+		public const string codex = "YOUR_PURCHASE_CODE";
+
+		public static buyI purchaseFinished = default(buyI);
+
+		/// <summary>
+		/// Coin amount for a pack ID. An unknown ID yields 0 coins.
+		/// </summary>
+		public static int getCoinsItems(string itemID)
+		{
+			int result = 0;
+			switch (itemID)
+			{
+			case "coinspack_1":
+				result = 4000;
+				break;
+			case "coinspack_2":
+				result = 10000;
+				break;
+			case "coinspack_3":
+				result = 30000;
+				break;
+			case "coinspack_4":
+				result = 75000;
+				break;
+			case "coinspack_5":
+				result = 230000;
+				break;
+			case "coinspack_6":
+				result = 520000;
+				break;
+			}
+			return result;
+		}
+
+		public static void AddCoins(int coinsNumber)
+		{
+			// The read-modify-write goes through totalCoins, so the sum is clamped to the range
+			// 0..999999999 by the getter and the setter.
+			gameCenter.totalCoins += coinsNumber;
+			gameCenter.updateCoins = true;
+		}
+	}
+
+	static gameCenter()
+	{
+		gameVersion = string.Empty;
+		adadAdIsAvilable = false;
+		purMessage = string.Empty;
+		gSecurity = new GameSecurity.StrConvert();
+		updateCoins = false;
+		inGame = false;
+		pauseInSeconds = 0f;
+		InLevelCoin = 0;
+		challangeID = 0;
+		// Highscore entries are kept wrapped in "%r" markers and are unwrapped again when read.
+		Dictionary<string, string> dictionary = new Dictionary<string, string>();
+		dictionary.Add("CurrentHighscore", GetStrDic("0"));
+		dictionary.Add("BestHighscore", GetStrDic("0"));
+		highscoreDictionary = dictionary;
+	}
+
+	public static int telegramFollow
+	{
+		get
+		{
+			string defaultValue = gSecurity.Encrypt("51");
+			int value = gSecurity.DecryptToInt(PlayerPrefs.GetString("tf", defaultValue));
+			return Mathf.Min(value, 9010);
+		}
+		set
+		{
+			PlayerPrefs.SetString("tf", gSecurity.Encrypt(Mathf.Max(0, value).ToString()));
+		}
+	}
+
+	/// <summary>
+	/// Coins are stored under three keys that are always written together. When the copies
+	/// disagree, the comparisons return a smaller one, never the largest, so raising a single key
+	/// does not raise the balance.
+	/// </summary>
+	public static int totalCoins
+	{
+		get
+		{
+			string defaultValue = gSecurity.Encrypt("200");
+			int value = gSecurity.DecryptToInt(PlayerPrefs.GetString("coins", defaultValue));
+			int value2 = gSecurity.DecryptToInt(PlayerPrefs.GetString("xia", defaultValue));
+			int num = gSecurity.DecryptToInt(PlayerPrefs.GetString("picaman", defaultValue));
+			int num2 = num;
+			if (value > value2)
+			{
+				num2 = value2;
+			}
+			if (value > num)
+			{
+				num2 = num;
+			}
+			if (value2 > value)
+			{
+				num2 = value;
+			}
+			if (value2 > num)
+			{
+				num2 = num;
+			}
+			if (num > value)
+			{
+				num2 = value;
+			}
+			if (num > value2)
+			{
+				num2 = value2;
+			}
+			// Negative values are clamped to 0 and the result is capped at 999999999.
+			if (num2 <= 0)
+			{
+				num2 = 0;
+			}
+			// Reading the balance also raises the refresh flag.
+			updateCoins = true;
+			return Mathf.Min(num2, 999999999);
+		}
+		set
+		{
+			PlayerPrefs.SetString("coins", gSecurity.Encrypt(Mathf.Max(0, value).ToString()));
+			PlayerPrefs.SetString("xia", gSecurity.Encrypt(Mathf.Max(0, value).ToString()));
+			PlayerPrefs.SetString("picaman", gSecurity.Encrypt(Mathf.Max(0, value).ToString()));
+			updateCoins = true;
+		}
+	}
+
+	public static int boolToInt(bool act)
+	{
+		// Maps true to 0 and false to 1.
+		return (!act) ? 1 : 0;
+	}
+
+	public static bool intToBool(int number)
+	{
+		return number != 0;
+	}
+
+	/// <summary>
+	/// Once set, this flag never turns off, because the setter ignores false.
+	/// </summary>
+	public static bool removeAds
+	{
+		get
+		{
+			string text = PlayerPrefs.GetString("rad", "nakheir");
+			return text != "nakheir";
+		}
+		set
+		{
+			if (value)
+			{
+				PlayerPrefs.SetString("rad", "hast");
+			}
+		}
+	}
+
+	/// <summary>
+	/// Uses the same three-copy scheme as totalCoins. It defaults to -1, which is clamped to 0, and
+	/// the read is capped at 99999999.
+	/// </summary>
+	public static int bestHighscore
+	{
+		get
+		{
+			string defaultValue = gSecurity.Encrypt("-1");
+			int value = gSecurity.DecryptToInt(PlayerPrefs.GetString("bhighscore", defaultValue));
+			int value2 = gSecurity.DecryptToInt(PlayerPrefs.GetString("gpgox", defaultValue));
+			int num = gSecurity.DecryptToInt(PlayerPrefs.GetString("tikam", defaultValue));
+			int num2 = num;
+			if (value > value2)
+			{
+				num2 = value2;
+			}
+			if (value > num)
+			{
+				num2 = num;
+			}
+			if (value2 > value)
+			{
+				num2 = value;
+			}
+			if (value2 > num)
+			{
+				num2 = num;
+			}
+			if (num > value)
+			{
+				num2 = value;
+			}
+			if (num > value2)
+			{
+				num2 = value2;
+			}
+			if (num2 <= 0)
+			{
+				num2 = 0;
+			}
+			return Mathf.Min(num2, 99999999);
+		}
+		set
+		{
+			PlayerPrefs.SetString("bhighscore", gSecurity.Encrypt(Mathf.Max(0, value).ToString()));
+			PlayerPrefs.SetString("gpgox", gSecurity.Encrypt(Mathf.Max(0, value).ToString()));
+			PlayerPrefs.SetString("tikam", gSecurity.Encrypt(Mathf.Max(0, value).ToString()));
+		}
+	}
+
+	private static string challangesStore
+	{
+		get
+		{
+			// Each challenge is stored under its own key, "bchall" plus the currently selected
+			// challangeID.
+			string text = PlayerPrefs.GetString("bchall" + challangeID, gSecurity.Encrypt("-"));
+			if (text == "-")
+			{
+				return text;
+			}
+			string text2 = gSecurity.Decrypt(text);
+			return text2;
+		}
+		set
+		{
+			PlayerPrefs.SetString("bchall" + challangeID, gSecurity.Encrypt(value));
+		}
+	}
+
+	/// <summary>
+	/// An id of -1 writes "-" under whichever challengeID was selected last, because challangeID is
+	/// not changed on that path.
+	/// </summary>
+	public static void SetChallangesStore(challangeValue chValue)
+	{
+		if (chValue.id == -1)
+		{
+			challangesStore = "-";
+			return;
+		}
+		// Eight pipe-separated integers. The field order must match the parse order in
+		// GetChallangesStore.
+		string value = chValue.number + "|" + chValue.typeA + "|" + chValue.typeB + "|" + chValue.typeC + "|" + chValue.partA + "|" + chValue.partB + "|" + chValue.partC + "|" + chValue.totalCoinsAward;
+		challangeID = chValue.id;
+		challangesStore = value;
+	}
+
+	public static challangeValue GetChallangesStore(int id)
+	{
+		challangeValue challangeValue = new challangeValue();
+		challangeID = id;
+		// An id of -1 in the result means no stored challenge was found.
+		challangeValue.id = -1;
+		string text = challangesStore;
+		if (text == "-")
+		{
+			return challangeValue;
+		}
+		StringReader stringReader = new StringReader(text);
+		string text2 = stringReader.ReadLine();
+		text2 = text2.Replace("|", "\n");
+		stringReader = new StringReader(text2);
+		challangeValue.id = id;
+		// int.Parse throws if a field is missing or not numeric.
+		challangeValue.number = int.Parse(stringReader.ReadLine().ToString());
+		challangeValue.typeA = int.Parse(stringReader.ReadLine().ToString());
+		challangeValue.typeB = int.Parse(stringReader.ReadLine().ToString());
+		challangeValue.typeC = int.Parse(stringReader.ReadLine().ToString());
+		challangeValue.partA = int.Parse(stringReader.ReadLine().ToString());
+		challangeValue.partB = int.Parse(stringReader.ReadLine().ToString());
+		challangeValue.partC = int.Parse(stringReader.ReadLine().ToString());
+		challangeValue.totalCoinsAward = int.Parse(stringReader.ReadLine().ToString());
+		return challangeValue;
+	}
+
+	/// <summary>
+	/// Example: upID=4, upRange=2, start=10, rate=5 gives round(max(1, 2)) = 2, so the result is 10
+	/// + 5*(2+1)*4 = 70.
+	/// </summary>
+	public static int GetUpgradeLevel(int upID, float upRange, int startingRateGem, int upgradeRateGem)
+	{
+		float num = upID;
+		int num2 = Mathf.RoundToInt(Mathf.Max(1f, num / upRange));
+		return startingRateGem + upgradeRateGem * (num2 + 1) * upID;
+	}
+
+	public static void SetHighscoreDic(string str, string value)
+	{
+		highscoreDictionary[str] = GetStrDic(value);
+	}
+
+	public static int GetHighscoreDicInt(string str)
+	{
+		// Throws KeyNotFoundException for keys other than the two added in the static constructor.
+		return GetStrDicToInt(highscoreDictionary[str]);
+	}
+
+	private static int GetStrDicToInt(string str)
+	{
+		if (str.Contains("%r"))
+		{
+			str = str.Replace("%r", string.Empty);
+		}
+		return int.Parse(str);
+	}
+
+	private static float GetStrDicToFloat(string str)
+	{
+		if (str.Contains("%r"))
+		{
+			str = str.Replace("%r", string.Empty);
+		}
+		return float.Parse(str);
+	}
+
+	private static string GetStrDic(string str)
+	{
+		if (!str.Contains("%r"))
+		{
+			str = "%r" + str + "%r";
+		}
+		return str;
+	}
+
+	/// <summary>
+	/// Both bounds are inclusive. The draw covers 0..(end+1)*10000, and any draw below start*10000
+	/// matches no bucket and returns start. A draw on a shared boundary goes to the lower value.
+	/// </summary>
+	public static int getRandomRange(int start, int end)
+	{
+		end++;
+		int num = 10000;
+		int num2 = end * num;
+		int num3 = UnityEngine.Random.Range(0, num2);
+		int result = start;
+		for (int i = start; i < end; i++)
+		{
+			int num4 = i * num;
+			int num5 = (i + 1) * num;
+			if (num3 >= num4 && num3 <= num5)
+			{
+				result = i;
+				break;
+			}
+		}
+		return result;
+	}
+
+	public static int getSystemRandom(int start, int end)
+	{
+		// A new System.Random is created on each call and seeded from the clock, so calls made
+		// close together can return the same value.
+		System.Random random = new System.Random();
+		end++;
+		int num = 10000;
+		int num2 = end * num;
+		int num3 = random.Next(0, num2);
+		int result = start;
+		for (int i = start; i < end; i++)
+		{
+			int num4 = i * num;
+			int num5 = (i + 1) * num;
+			if (num3 >= num4 && num3 <= num5)
+			{
+				result = i;
+				break;
+			}
+		}
+		return result;
+	}
+
+	/// <summary>
+	/// Rounds down by digit count: 7 stays 7, 57 becomes 50, 345 becomes 340, and 1234 becomes
+	/// 1200. A minus sign counts as a digit.
+	/// </summary>
+	public static int getRoundAuto(int number)
+	{
+		int num = 1;
+		if (number.ToString().Length == 2)
+		{
+			num = 10;
+		}
+		if (number.ToString().Length == 3)
+		{
+			num = 10;
+		}
+		if (number.ToString().Length >= 4)
+		{
+			num = 100;
+		}
+		return (int)((float)number / (float)num) * num;
+	}
 }
