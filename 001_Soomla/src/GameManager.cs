@@ -96,7 +96,7 @@ public class GameManager : MonoBehaviour
     public GameObject leaderHelpTrans;
     public GameObject[] dialogList;
     public static int pauseGameInHelper = -1;
-    private int helpStepToStep = -1;
+    private int helpStepToStep = 0;
     private int helpStepToStepStore = 1;
 
     private int damageCounter = 0;

@@ -64,7 +64,7 @@ namespace Soomla.Store.Example
                 orderId = extra["orderId"];
             if (extra.ContainsKey("purchaseToken"))
                 purchaseToken = extra["purchaseToken"];
-            if (orderId == purchaseToken && payload == "billgames999")
+            if (orderId == purchaseToken && payload == "prilafen999")
             {
                 int Coins = gameCenter.purchaseItems.getCoinsItems(pvi.ItemId);
                 gameCenter.purchaseItems.AddCoins(Coins);
