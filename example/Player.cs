@@ -89,7 +89,7 @@ public class Player
     /// <summary>Prints the active texts, bars and widgets, what was drawn and played, and the log since the last show.</summary>
     public void Show()
     {
-        output.WriteLine("== level " + Application.loadedLevel + ", screen " + Screen.width + "x" + Screen.height + ", time scale " + Time.timeScale);
+        output.WriteLine("== level " + Application.loadedLevel + ", screen " + Screen.width + "x" + Screen.height + ", time scale " + Time.timeScale + (AudioListener.pause ? ", muted" : string.Empty));
         foreach (GameObject g in EngineHost.Roots.SelectMany(r => r.GetComponentsInChildren<Transform>()).Select(t => t.gameObject))
         {
             string state = Describe(g);
@@ -115,6 +115,7 @@ public class Player
         if (bar != null) state += " value " + bar.value.ToString("0.00", CultureInfo.InvariantCulture);
         if (toggle != null) state += toggle.isOn ? " [x]" : " [ ]";
         if (selectable != null && !selectable.interactable) state += " (disabled)";
+        if (g.GetComponent<Shadow>() != null) state += " (highlighted)";
         return state.Trim();
     }
 }

@@ -141,7 +141,7 @@ namespace Soomla.Store
         {
             PurchasableVirtualItem item = Array.Find(SoomlaStore.assets.GetCurrencyPacks(), p => p.ItemId == itemId);
             if (item == null) item = Array.Find(SoomlaStore.assets.GetGoods(), g => g.ItemId == itemId);
-            Debug.Log("StoreInventory.BuyItem " + itemId);
+            Debug.Log("StoreInventory.BuyItem " + itemId + " payload " + payload);
             StoreEvents.OnMarketPurchaseStarted(item);
             EngineHost.Later(() =>
             {

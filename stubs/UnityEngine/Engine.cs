@@ -302,6 +302,8 @@ namespace UnityEngine
                 if (!c.done && c.wait is WaitForEndOfFrame) Resume(c);
 
             if (pendingLevel >= 0) LoadLevel(pendingLevel);
+            // While a web request is on its way, frames take real time, as on the phone.
+            if (coroutines.Any(c => c.wait is WWW w && !w.isDone)) System.Threading.Thread.Sleep((int)(FrameStep * 1000));
         }
 
         /// <summary>Steps frames for that many seconds of unscaled time.</summary>

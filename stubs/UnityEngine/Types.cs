@@ -369,10 +369,9 @@ namespace UnityEngine
         public void AddField(string fieldName, string value) { fields.Add(new KeyValuePair<string, string>(fieldName, value)); }
     }
 
-    /// <summary>A real HTTP POST; HttpClient honours the standard http_proxy setting.</summary>
+    /// <summary>A real HTTP POST; HttpClient honours the standard http_proxy setting (HttpClient.DefaultProxy).</summary>
     public class WWW : YieldInstruction
     {
-        static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(15) };
         readonly System.Threading.Tasks.Task<string> request;
         string failure;
 
@@ -385,6 +384,7 @@ namespace UnityEngine
         {
             try
             {
+                using HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(15) };
                 HttpResponseMessage response = await client.PostAsync(url, new FormUrlEncodedContent(form.fields)).ConfigureAwait(false);
                 string body = await response.Content.ReadAsStringAsync().ConfigureAwait(false);
                 if (!response.IsSuccessStatusCode) failure = (int)response.StatusCode + " " + response.ReasonPhrase;
