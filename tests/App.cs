@@ -52,6 +52,28 @@ static class App
         return EngineHost.Roots.SelectMany(r => r.GetComponentsInChildren<Transform>(true)).Select(t => t.gameObject).First(g => g.name == name);
     }
 
+    /// <summary>Starts a game from the menu; with the tutorial done, past the challenge panel.</summary>
+    public static void Game(bool tutorialDone = true)
+    {
+        if (tutorialDone) PlayerPrefs.SetInt("leHelper", 10);
+        Do("tap GameMenu.StartGame 1", "wait 0.1");
+        if (tutorialDone) Do("tap GameManager.ContinueChallanges");
+    }
+
+    /// <summary>Waits for the shoot button, then shoots with the aim bar at that value.</summary>
+    public static void Shoot(float aim)
+    {
+        for (int i = 0; i < 1000 && !On("ShootButton"); i++) EngineHost.Step();
+        Find("AimBarValue").GetComponent<UnityEngine.UI.Scrollbar>().value = aim;
+        Do("tap GameManager.Shooting false", "wait 0.2");
+    }
+
+    public static void Die()
+    {
+        for (int i = 0; i < 10 && Text("Health") != "0"; i++) Shoot(0.95f);
+        Do("wait 0.1");
+    }
+
     public static string Text(string name) { return Find(name).GetComponent<UnityEngine.UI.Text>().text; }
     public static bool On(string name) { return Find(name).activeInHierarchy; }
     public static bool Logged(string part) { return EngineHost.Log.Any(l => l.Contains(part)); }
