@@ -33,7 +33,7 @@ public class Player
                 EngineHost.Step();
                 break;
             case "type":
-                if (!TouchScreenKeyboard.Complete(rest)) output.WriteLine("no keyboard is open");
+                if (!TouchScreenKeyboard.Complete(line.TrimStart().Length > 5 ? line.TrimStart().Substring(5) : string.Empty)) output.WriteLine("no keyboard is open");
                 EngineHost.Step();
                 break;
             case "net":
