@@ -473,7 +473,7 @@ namespace UnityEngine
                 {
                     bool engineField = t.Assembly == typeof(Object).Assembly;
                     bool serialized = f.IsPublic || f.IsDefined(typeof(SerializeField));
-                    if ((engineField || serialized) && !f.IsNotSerialized)
+                    if ((engineField || serialized) && !f.IsDefined(typeof(NonSerializedAttribute)))
                         f.SetValue(target, CopyValue(f.GetValue(source), map));
                 }
         }
