@@ -150,6 +150,10 @@ public class GameTests
         App.Do("tap TaplighManager.CloseMassageBox");
         Assert.True(App.On("RevivePanel") && App.On("ReviveSingle"));
         Assert.True(App.Find("ReviveCountdown").GetComponent<Image>().fillAmount > 0.9f);
+
+        gameCenter.totalCoins = 40;
+        App.Do("net on", "tap AdControllerInGame.WantVideoToRevive", "wait 0.2");
+        Assert.Equal((40, "5"), (gameCenter.totalCoins, App.Text("Health")));
     }
 
     [Fact]

@@ -172,6 +172,13 @@ public class MenuTests
         Assert.Equal(2, gameCenter.guns.sniperSelect);
         Assert.False(App.Find("Rifle2").GetComponentsInChildren<Button>().First(b => b.name == "SelectButton").interactable);
         Assert.True(App.Find("Rifle1").GetComponentsInChildren<Button>().First(b => b.name == "SelectButton").interactable);
+
+        App.Do("tap Rifle6/UpgradeMenu.UnlockGun", "tap Rifle6/UpgradeMenu.SelectGun");
+        App.Launch(PlayerPrefs.FilePath);
+        App.Do("tap GameMenu.UIAct UpgradeShop");
+        Assert.False(App.Find("Rifle6").GetComponentsInChildren<Button>().First(b => b.name == "SelectButton").interactable);
+        App.Game();
+        Assert.Equal("New 02", App.Text("RifleName"));
     }
 
     [Fact]

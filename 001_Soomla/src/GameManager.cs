@@ -964,8 +964,8 @@ public class GameManager : MonoBehaviour
         CancelInvoke();
         mainCoinsEffect.gameObject.SetActive(false);
 
-        // If the player cannot afford a revive, the shop opens and the player stays dead.
-        if(gameCenter.totalCoins < getCointRange)
+        // If the player cannot afford a paid revive, the shop opens and the player stays dead.
+        if(is_see_video == false && gameCenter.totalCoins < getCointRange)
         {
             if(gameCenter.shopMenu != null)
             {

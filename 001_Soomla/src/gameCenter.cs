@@ -392,8 +392,8 @@ public static class gameCenter
 	public static class guns
 	{
 		/// <summary>
-		/// The selected rifle starts at 1. It is capped at 5 on read, so case 6 in the switches
-		/// below is never reached through this getter.
+		/// The selected rifle starts at 1. It is capped at 6 on read, the sixth rifle that the
+		/// shop sells and that case 6 in the switches below serves.
 		/// </summary>
 		public static int sniperSelect
 		{
@@ -401,7 +401,7 @@ public static class gameCenter
 			{
 				string defaultValue = gameCenter.gSecurity.Encrypt("1");
 				int value = gameCenter.gSecurity.DecryptToInt(PlayerPrefs.GetString("sniperS", defaultValue));
-				return Mathf.Min(value, 5);
+				return Mathf.Min(value, 6);
 			}
 			set
 			{
