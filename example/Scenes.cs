@@ -102,7 +102,7 @@ public static class Scenes
         canvas.AddComponent<Canvas>();
         canvas.AddComponent<FPSDisplay>();
         canvas.AddComponent<UpTest>().UpgradeSystem = new upSystem { activeClass = true, mainUpgradeID = 3 };
-        canvas.AddComponent<PersianText>().arabicType = "جنگاور ایرانی";
+        canvas.AddComponent<PersianText>().arabicType = "تیرانداز دلیر";
         Label("Version", canvas, "1.0.3").gameObject.AddComponent<GetVersionGame>();
         Add<DistanceGizmos>("SpawnPoint", canvas).distance = 5f;
 

@@ -109,7 +109,7 @@ public class MenuTests
         App.Do("net off", "tap GameMenu.LaunchRate", "tap GameMenu.LaunchApp", "tap GameMenu.MailTo");
         Assert.False(App.Logged("startActivity") || App.Logged("mailto"));
         App.Do("net on", "tap GameMenu.LaunchRate");
-        Assert.True(App.Logged("startActivity(android.content.Intent{action=android.content.Intent.ACTION_EDIT, data=android.net.Uri.parse(bazaar://details?id=com.prilafen.jangavar), package=com.farsitel.bazaar})"));
+        Assert.True(App.Logged("startActivity(android.content.Intent{action=android.content.Intent.ACTION_EDIT, data=android.net.Uri.parse(bazaar://details?id=" + OSAndroidPlugin.AndroidClass.appPackageName + "), package=com.farsitel.bazaar})"));
         Assert.Equal(1, PlayerPrefs.GetInt("leHelper3"));
         App.Do("tap GameMenu.ChancelRate");
         Assert.Equal((0, 2), (PlayerPrefs.GetInt("leHelper3"), PlayerPrefs.GetInt("leHelper2")));

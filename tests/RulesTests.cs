@@ -22,7 +22,7 @@ public class RulesTests
     {
         App.Launch(build: false);
         StrConvert convert = new StrConvert();
-        foreach (string text in new[] { "7", "12345", "1|0|1|0|2|5|-1|40", "جنگاور" })
+        foreach (string text in new[] { "7", "12345", "1|0|1|0|2|5|-1|40", "تیرانداز" })
             Assert.Equal(text, convert.Decrypt(convert.Encrypt(text)));
         Assert.Equal(0, convert.DecryptToInt("%%"));
         Assert.Equal(0, convert.DecryptToInt(convert.Encrypt("abc")));
