@@ -54,7 +54,8 @@ public class Player
         return !EngineHost.QuitRequested;
     }
 
-    static GameObject FindAny(string name)
+    /// <summary>The first object of that name, active or not.</summary>
+    public static GameObject FindAny(string name)
     {
         return EngineHost.Roots.SelectMany(r => r.GetComponentsInChildren<Transform>(true)).Select(t => t.gameObject).FirstOrDefault(g => g.name == name);
     }

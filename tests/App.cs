@@ -47,10 +47,7 @@ static class App
         foreach (string c in commands) Player.Run(c);
     }
 
-    public static GameObject Find(string name)
-    {
-        return EngineHost.Roots.SelectMany(r => r.GetComponentsInChildren<Transform>(true)).Select(t => t.gameObject).First(g => g.name == name);
-    }
+    public static GameObject Find(string name) { return Player.FindAny(name); }
 
     /// <summary>Starts a game from the menu; with the tutorial done, past the challenge panel.</summary>
     public static void Game(bool tutorialDone = true)

@@ -50,6 +50,11 @@ public class MenuTests
         Assert.False(App.Player.Run("tap GameMenu.QuitGame"));
     }
 
+    static Button PanelButton(string panel, string button)
+    {
+        return App.Find(panel).GetComponentsInChildren<Button>().First(b => b.name == button);
+    }
+
     static string SentPayload()
     {
         return EngineHost.Log.Last(l => l.StartsWith("StoreInventory.BuyItem")).Split(' ').Last();
@@ -146,12 +151,12 @@ public class MenuTests
         for (int i = 0; i < 6; i++) App.Do("tap Item3/UpgradeMenu.StartNewItemsUpgrade");
         Assert.Equal(5, gameCenter.items.headshotItem_upgrade);
         Assert.False(App.On("CoinShop"));
-        Assert.True(App.Find("Item3").GetComponentsInChildren<Button>().First(b => b.name == "UpgradeDone").gameObject.activeSelf);
+        Assert.True(PanelButton("Item3", "UpgradeDone").gameObject.activeSelf);
 
         gameCenter.items.killTotalEnemies = 998;
         App.Do("tap Item1/UpgradeMenu.BuyNewItems");
         Assert.Equal(999, gameCenter.items.killTotalEnemies);
-        Assert.False(App.Find("Item1").GetComponentsInChildren<Button>().First(b => b.name == "BuyButton").interactable);
+        Assert.False(PanelButton("Item1", "BuyButton").interactable);
     }
 
     [Fact]
@@ -170,13 +175,13 @@ public class MenuTests
         Assert.Equal(5, gameCenter.guns.sniperSV98);
         App.Do("tap Rifle2/UpgradeMenu.SelectGun");
         Assert.Equal(2, gameCenter.guns.sniperSelect);
-        Assert.False(App.Find("Rifle2").GetComponentsInChildren<Button>().First(b => b.name == "SelectButton").interactable);
-        Assert.True(App.Find("Rifle1").GetComponentsInChildren<Button>().First(b => b.name == "SelectButton").interactable);
+        Assert.False(PanelButton("Rifle2", "SelectButton").interactable);
+        Assert.True(PanelButton("Rifle1", "SelectButton").interactable);
 
         App.Do("tap Rifle6/UpgradeMenu.UnlockGun", "tap Rifle6/UpgradeMenu.SelectGun");
         App.Launch(PlayerPrefs.FilePath);
         App.Do("tap GameMenu.UIAct UpgradeShop");
-        Assert.False(App.Find("Rifle6").GetComponentsInChildren<Button>().First(b => b.name == "SelectButton").interactable);
+        Assert.False(PanelButton("Rifle6", "SelectButton").interactable);
         App.Game();
         Assert.Equal("New 02", App.Text("RifleName"));
     }

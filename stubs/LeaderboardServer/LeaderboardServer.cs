@@ -37,10 +37,11 @@ public static class LeaderboardServer
                 return "error : 100 نام یا امتیاز پذیرفته نشد";
             int.TryParse(Field("troghyID"), out int trophy);
 
+            string device = Field("udevice");
             lock (byDevice)
             {
-                if (!byDevice.TryGetValue(Field("udevice"), out Entry entry))
-                    byDevice[Field("udevice")] = entry = new Entry { id = byDevice.Count + 1 };
+                if (!byDevice.TryGetValue(device, out Entry entry))
+                    byDevice[device] = entry = new Entry { id = byDevice.Count + 1 };
                 entry.name = name;
                 entry.score = score;
                 entry.trophy = trophy;
