@@ -228,9 +228,9 @@ public class GameTests
         App.Do("wait 1");
         Assert.Contains("Main Camera plays hint voice " + hint, EngineHost.Played);
         App.Do("tap GameManager.OnRestart", "wait 0.1");
-        Assert.True(App.On("Hint" + (hint + 1)));
+        Assert.True(hint == 3 || App.On("Hint" + (hint + 1)));
         App.Do("tap GameMenu.StartGame 0", "wait 0.1");
-        Assert.Contains(EngineHost.Roots, r => r.name == "Music");
+        Assert.Single(EngineHost.Roots, r => r.name == "Music");
     }
 
     [Fact]

@@ -20,6 +20,9 @@ public class MenuTests
         Assert.False(AudioListener.pause);
         Assert.Equal("1.0.3", gameCenter.gameVersion);
         Assert.True(App.Logged("AdadUnityPlugin.createBannerAds"));
+        App.Do("tap GameMenu.StartGame 1", "wait 0.1", "tap GameMenu.StartGame 0", "wait 0.1");
+        Assert.Single(EngineHost.Log, l => l.Contains("createBannerAds"));
+        Assert.Single(EngineHost.Roots, r => r.name == "AdadPrefab");
     }
 
     [Fact]

@@ -31,6 +31,12 @@ public class AdadPlugin : MonoBehaviour
 	// adadUnityObject can stay null.
 	if(!gameCenter.removeAds)
 	{
+	// A copy kept from an earlier load already has the banner, so this one goes.
+	if(adadBannerView != null && adadBannerView != this)
+	{
+	Destroy(gameObject);
+	return;
+	}
 	DontDestroyOnLoad(gameObject);
 	adadBannerView = this;	
 	}else

@@ -17,7 +17,7 @@ public class DistanceGizmos : MonoBehaviour
     /// </summary>
     private void OnDrawGizmos()
     {
-        Vector3 localPosition = transform.position + new Vector3(0, 0, distance);
+        Vector3 localPosition = transform.position + transform.forward * distance;
 
         Gizmos.DrawLine(transform.position, localPosition);
         Gizmos.DrawWireSphere(transform.position, distance);

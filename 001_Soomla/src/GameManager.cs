@@ -799,7 +799,7 @@ public class GameManager : MonoBehaviour
         camScope.GetComponent<Animator>().Play(0);
 
         audioManager.playerAudioSource.clip = audioManager.sinperGuns_AM50[Random.Range(0, 
-            audioManager.sinperGuns_AM50.Length - 1)];
+            audioManager.sinperGuns_AM50.Length)];
         audioManager.playerAudioSource.pitch = getPitch;
         audioManager.playerAudioSource.Play();
 
@@ -931,7 +931,7 @@ public class GameManager : MonoBehaviour
         }
 
         audioManager.player2AudioSource.clip = audioManager.startWithGun[Random.Range(0, 
-            audioManager.startWithGun.Length - 1)];
+            audioManager.startWithGun.Length)];
         audioManager.player2AudioSource.pitch = getPitch;
         audioManager.player2AudioSource.Play();
     }
@@ -1336,7 +1336,7 @@ public class GameManager : MonoBehaviour
             mainEnemy.GetComponent<EnemyCon>().muzzleGun.SetActive(true);
 
             audioManager.enemyAudioSource.clip = audioManager.enemyGuns[Random.Range(0, 
-                audioManager.enemyGuns.Length - 1)];
+                audioManager.enemyGuns.Length)];
             audioManager.enemyAudioSource.pitch = getPitch;
             audioManager.enemyAudioSource.Play();
 
@@ -1641,7 +1641,7 @@ public class GameManager : MonoBehaviour
     public void OnDamage(int dmg)
     {
         // Turns on a random damage overlay. Regeneration later clears them one at a time.
-        damage[Random.Range(0, damage.Length - 1)].SetActive(true);
+        damage[Random.Range(0, damage.Length)].SetActive(true);
 
         if(enemyDie == false)
         {
@@ -1649,7 +1649,7 @@ public class GameManager : MonoBehaviour
         }
 
         audioManager.enemyAudioSource.clip = audioManager.enemyGuns[Random.Range(0, 
-            audioManager.enemyGuns.Length - 1)];
+            audioManager.enemyGuns.Length)];
         audioManager.enemyAudioSource.pitch = getPitch;
         audioManager.enemyAudioSource.Play();
 
@@ -1688,7 +1688,7 @@ public class GameManager : MonoBehaviour
     private void PlayerDamageBySound()
     {
         audioManager.player2AudioSource.clip = audioManager.playerDamage[Random.Range(0, 
-            audioManager.playerDamage.Length - 1)];
+            audioManager.playerDamage.Length)];
         audioManager.player2AudioSource.pitch = 0.9f;
         audioManager.player2AudioSource.Play();
     }
@@ -1733,7 +1733,7 @@ public class GameManager : MonoBehaviour
         else
         {
             audioManager.enemy2AudioSource.clip = audioManager.enemyDamage[Random.Range(0, 
-                audioManager.enemyDamage.Length - 1)];
+                audioManager.enemyDamage.Length)];
         }
         
         audioManager.enemy2AudioSource.Play();

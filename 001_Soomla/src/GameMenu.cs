@@ -246,6 +246,8 @@ Application.Quit();
 	// method by name, so renaming LaunchTelegramDelay stops the payout.
 	if(gameCenter.telegramFollow==51&&id==1)
 	{
+	// A second tap replaces the pending payout instead of adding another.
+	CancelInvoke("LaunchTelegramDelay");
 	Invoke("LaunchTelegramDelay",0.2f);	
 	}
 	}

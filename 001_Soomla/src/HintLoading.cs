@@ -10,6 +10,7 @@ public class HintLoading : MonoBehaviour
     public AudioClip[] dialogVoice;
 
     private static int nextHint = 0;
+    private static GameObject keptMusic;
 
     private AudioSource audio;
     public GameObject MusicSourc;
@@ -18,6 +19,13 @@ public class HintLoading : MonoBehaviour
     public float timeStart = 1f;
     void Awake()
     {
+        // The music kept from an earlier load plays on, so this scene's copy goes.
+        if (keptMusic != null && keptMusic != MusicSourc)
+        {
+            Destroy(MusicSourc);
+            MusicSourc = keptMusic;
+        }
+        keptMusic = MusicSourc;
         DontDestroyOnLoad(MusicSourc);
 
         MusicSourc.GetComponent<AudioSource>().clip = audioManager;
@@ -29,7 +37,7 @@ public class HintLoading : MonoBehaviour
         Transform[] randomHintX = randomHint.GetComponentsInChildren<Transform>(true);
         if (nextHint <= 0 || nextHint >= randomHintX.Length)
         {
-            nextHint = Random.Range(1, randomHintX.Length - 1);
+            nextHint = Random.Range(1, randomHintX.Length);
         }
         randomHintX[nextHint].gameObject.SetActive(true);
         yield return new WaitForSeconds(timeStart);

@@ -84,9 +84,10 @@ public class LeaderClass : MonoBehaviour
     {
         this.playersMedals.mainCuxpSprite.sprite = spCup;
 
-        for (int index = 0; index < this.playersMedals.cupNames.Length; ++index)
+        for (int index = 0; index < Mathf.Max(this.playersMedals.cupNames.Length, this.playersMedals.cupTypes.Length); ++index)
         {
-            this.playersMedals.cupNames[index].SetActive(false);
+            if (this.playersMedals.cupNames.Length > index)
+                this.playersMedals.cupNames[index].SetActive(false);
 
             if (this.playersMedals.cupTypes.Length > index)
                 this.playersMedals.cupTypes[index].SetActive(false);

@@ -131,6 +131,8 @@ public class LeaderboardScript : MonoBehaviour
             form.AddField("udevice", gameCenter.leaderboard.Md5Sum(SystemInfo.deviceUniqueIdentifier + "YOUR_HASH_SALT"));
             form.AddField("gameVersion", gameCenter.gameVersion);
 
+            // A load still pending from an earlier tap is dropped, so only this reply is shown.
+            StopAllCoroutines();
             gameCenter.leaderboard.WWWUrl = new WWW(url, form);
             // Must be cleared before LoadLeaderboard starts, because it waits for this string to
             // become non-empty.

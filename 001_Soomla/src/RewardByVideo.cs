@@ -119,8 +119,9 @@ public class RewardByVideo : MonoBehaviour {
 	}
 	static int getAdGemsFinal{
 		get{
-			// Strips the "Os" markers, e.g. "Os300Os" gives 300. gemsByVideoAd must be set first,
-			// because int.Parse rejects an empty string.
+			// Strips the "Os" markers, e.g. "Os300Os" gives 300. While Update has not set
+			// gemsByVideoAd yet, the reward is getAdGems.
+			if(gemsByVideoAd == string.Empty) return getAdGems;
 			return int.Parse(gemsByVideoAd.Replace("Os", string.Empty));
 		}
 	}

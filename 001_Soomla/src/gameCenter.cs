@@ -43,10 +43,10 @@ public static class OSTime
     public static bool timeScaleStart;
     public static void UpdateTime()
     {
-        if (pauseTime)
+        if (pauseTime || timeScale == 0f)
             return;
-        // Because the timeScale terms cancel, mainTime advances by the unscaled frame time while
-        // unpaused, when timeScale is nonzero.
+        // Because the timeScale terms cancel, mainTime advances by deltaTime, the scaled frame
+        // time, while unpaused; at timeScale zero it stands still.
         mainTime = mainTime + ((1f / timeScale) * deltaTime * timeScale);
     }
 
@@ -727,8 +727,8 @@ public static class gameCenter
 
 	public static int boolToInt(bool act)
 	{
-		// Maps true to 0 and false to 1.
-		return (!act) ? 1 : 0;
+		// Maps true to 1 and false to 0, the inverse of intToBool.
+		return act ? 1 : 0;
 	}
 
 	public static bool intToBool(int number)
@@ -922,15 +922,15 @@ public static class gameCenter
 	}
 
 	/// <summary>
-	/// Both bounds are inclusive. The draw covers 0..(end+1)*10000, and any draw below start*10000
-	/// matches no bucket and returns start. A draw on a shared boundary goes to the lower value.
+	/// Both bounds are inclusive. The draw covers start*10000..(end+1)*10000, so each value has an
+	/// even share. A draw on a shared boundary goes to the lower value.
 	/// </summary>
 	public static int getRandomRange(int start, int end)
 	{
 		end++;
 		int num = 10000;
 		int num2 = end * num;
-		int num3 = UnityEngine.Random.Range(0, num2);
+		int num3 = UnityEngine.Random.Range(start * num, num2);
 		int result = start;
 		for (int i = start; i < end; i++)
 		{
@@ -953,7 +953,7 @@ public static class gameCenter
 		end++;
 		int num = 10000;
 		int num2 = end * num;
-		int num3 = random.Next(0, num2);
+		int num3 = random.Next(start * num, num2);
 		int result = start;
 		for (int i = start; i < end; i++)
 		{

@@ -72,6 +72,7 @@ namespace UnityEngine
         public Coroutine StartCoroutine(string methodName) { return EngineHost.StartRoutine(this, (IEnumerator)EngineHost.Send(this, methodName), methodName); }
         public void StopCoroutine(IEnumerator routine) { EngineHost.StopRoutines(c => ReferenceEquals(c.owner, this) && ReferenceEquals(c.routine, routine)); }
         public void StopCoroutine(string methodName) { EngineHost.StopRoutines(c => ReferenceEquals(c.owner, this) && c.method == methodName); }
+        public void StopAllCoroutines() { EngineHost.StopRoutines(c => ReferenceEquals(c.owner, this)); }
     }
 
     public sealed class GameObject : Object
@@ -168,6 +169,7 @@ namespace UnityEngine
             set { localRotation = parentT == null ? value : Quaternion.Inverse(parentT.rotation) * value; }
         }
         public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value.x, value.y, value.z); } }
+        public Vector3 forward { get { return rotation * new Vector3(0f, 0f, 1f); } }
 
         public Vector3 TransformPoint(Vector3 p)
         {
