@@ -116,16 +116,16 @@ public static class gameCenter
 
         public static string Md5Sum(string strToEncrypt)
 		{
-			UTF8Encoding utF8Encoding = new UTF8Encoding();
-			byte[] bytes = utF8Encoding.GetBytes(strToEncrypt);
-			MD5CryptoServiceProvider mD5CryptoServiceProvider = new MD5CryptoServiceProvider();
-			byte[] value = mD5CryptoServiceProvider.ComputeHash(bytes);
-			string text = string.Empty;
-			for (int i = 0; i < value.Length; i++)
+			UTF8Encoding encoding = new UTF8Encoding();
+			byte[] bytes = encoding.GetBytes(strToEncrypt);
+			MD5CryptoServiceProvider md5 = new MD5CryptoServiceProvider();
+			byte[] hash = md5.ComputeHash(bytes);
+			string hashText = string.Empty;
+			for (int i = 0; i < hash.Length; i++)
 			{
-				text += Convert.ToString(value[i], 16).PadLeft(2, '0');
+				hashText += Convert.ToString(hash[i], 16).PadLeft(2, '0');
 			}
-			return text.PadLeft(32, '0');
+			return hashText.PadLeft(32, '0');
 		}
 
 		public static string userName
@@ -649,10 +649,9 @@ public static class gameCenter
 		InLevelCoin = 0;
 		challangeID = 0;
 		// Highscore entries are kept wrapped in "%r" markers and are unwrapped again when read.
-		Dictionary<string, string> dictionary = new Dictionary<string, string>();
-		dictionary.Add("CurrentHighscore", GetStrDic("0"));
-		dictionary.Add("BestHighscore", GetStrDic("0"));
-		highscoreDictionary = dictionary;
+		highscoreDictionary = new Dictionary<string, string>();
+		highscoreDictionary.Add("CurrentHighscore", GetStrDic("0"));
+		highscoreDictionary.Add("BestHighscore", GetStrDic("0"));
 	}
 
 	public static int telegramFollow
@@ -679,42 +678,42 @@ public static class gameCenter
 		get
 		{
 			string defaultValue = gSecurity.Encrypt("200");
-			int value = gSecurity.DecryptToInt(PlayerPrefs.GetString("coins", defaultValue));
-			int value2 = gSecurity.DecryptToInt(PlayerPrefs.GetString("xia", defaultValue));
-			int num = gSecurity.DecryptToInt(PlayerPrefs.GetString("picaman", defaultValue));
-			int num2 = num;
-			if (value > value2)
+			int copy1 = gSecurity.DecryptToInt(PlayerPrefs.GetString("coins", defaultValue));
+			int copy2 = gSecurity.DecryptToInt(PlayerPrefs.GetString("xia", defaultValue));
+			int copy3 = gSecurity.DecryptToInt(PlayerPrefs.GetString("picaman", defaultValue));
+			int result = copy3;
+			if (copy1 > copy2)
 			{
-				num2 = value2;
+				result = copy2;
 			}
-			if (value > num)
+			if (copy1 > copy3)
 			{
-				num2 = num;
+				result = copy3;
 			}
-			if (value2 > value)
+			if (copy2 > copy1)
 			{
-				num2 = value;
+				result = copy1;
 			}
-			if (value2 > num)
+			if (copy2 > copy3)
 			{
-				num2 = num;
+				result = copy3;
 			}
-			if (num > value)
+			if (copy3 > copy1)
 			{
-				num2 = value;
+				result = copy1;
 			}
-			if (num > value2)
+			if (copy3 > copy2)
 			{
-				num2 = value2;
+				result = copy2;
 			}
 			// Negative values are clamped to 0 and the result is capped at 999999999.
-			if (num2 <= 0)
+			if (result <= 0)
 			{
-				num2 = 0;
+				result = 0;
 			}
 			// Reading the balance also raises the refresh flag.
 			updateCoins = true;
-			return Mathf.Min(num2, 999999999);
+			return Mathf.Min(result, 999999999);
 		}
 		set
 		{
@@ -743,8 +742,7 @@ public static class gameCenter
 	{
 		get
 		{
-			string text = PlayerPrefs.GetString("rad", "nakheir");
-			return text != "nakheir";
+			return PlayerPrefs.GetString("rad", "nakheir") != "nakheir";
 		}
 		set
 		{
@@ -764,39 +762,39 @@ public static class gameCenter
 		get
 		{
 			string defaultValue = gSecurity.Encrypt("-1");
-			int value = gSecurity.DecryptToInt(PlayerPrefs.GetString("bhighscore", defaultValue));
-			int value2 = gSecurity.DecryptToInt(PlayerPrefs.GetString("gpgox", defaultValue));
-			int num = gSecurity.DecryptToInt(PlayerPrefs.GetString("tikam", defaultValue));
-			int num2 = num;
-			if (value > value2)
+			int copy1 = gSecurity.DecryptToInt(PlayerPrefs.GetString("bhighscore", defaultValue));
+			int copy2 = gSecurity.DecryptToInt(PlayerPrefs.GetString("gpgox", defaultValue));
+			int copy3 = gSecurity.DecryptToInt(PlayerPrefs.GetString("tikam", defaultValue));
+			int result = copy3;
+			if (copy1 > copy2)
 			{
-				num2 = value2;
+				result = copy2;
 			}
-			if (value > num)
+			if (copy1 > copy3)
 			{
-				num2 = num;
+				result = copy3;
 			}
-			if (value2 > value)
+			if (copy2 > copy1)
 			{
-				num2 = value;
+				result = copy1;
 			}
-			if (value2 > num)
+			if (copy2 > copy3)
 			{
-				num2 = num;
+				result = copy3;
 			}
-			if (num > value)
+			if (copy3 > copy1)
 			{
-				num2 = value;
+				result = copy1;
 			}
-			if (num > value2)
+			if (copy3 > copy2)
 			{
-				num2 = value2;
+				result = copy2;
 			}
-			if (num2 <= 0)
+			if (result <= 0)
 			{
-				num2 = 0;
+				result = 0;
 			}
-			return Mathf.Min(num2, 99999999);
+			return Mathf.Min(result, 99999999);
 		}
 		set
 		{
@@ -812,13 +810,12 @@ public static class gameCenter
 		{
 			// Each challenge is stored under its own key, "bchall" plus the currently selected
 			// challangeID.
-			string text = PlayerPrefs.GetString("bchall" + challangeID, gSecurity.Encrypt("-"));
-			if (text == "-")
+			string stored = PlayerPrefs.GetString("bchall" + challangeID, gSecurity.Encrypt("-"));
+			if (stored == "-")
 			{
-				return text;
+				return stored;
 			}
-			string text2 = gSecurity.Decrypt(text);
-			return text2;
+			return gSecurity.Decrypt(stored);
 		}
 		set
 		{
@@ -846,30 +843,30 @@ public static class gameCenter
 
 	public static challangeValue GetChallangesStore(int id)
 	{
-		challangeValue challangeValue = new challangeValue();
+		challangeValue chValue = new challangeValue();
 		challangeID = id;
 		// An id of -1 in the result means no stored challenge was found.
-		challangeValue.id = -1;
-		string text = challangesStore;
-		if (text == "-")
+		chValue.id = -1;
+		string stored = challangesStore;
+		if (stored == "-")
 		{
-			return challangeValue;
+			return chValue;
 		}
-		StringReader stringReader = new StringReader(text);
-		string text2 = stringReader.ReadLine();
-		text2 = text2.Replace("|", "\n");
-		stringReader = new StringReader(text2);
-		challangeValue.id = id;
+		StringReader stringReader = new StringReader(stored);
+		string fields = stringReader.ReadLine();
+		fields = fields.Replace("|", "\n");
+		stringReader = new StringReader(fields);
+		chValue.id = id;
 		// int.Parse throws if a field is missing or not numeric.
-		challangeValue.number = int.Parse(stringReader.ReadLine().ToString());
-		challangeValue.typeA = int.Parse(stringReader.ReadLine().ToString());
-		challangeValue.typeB = int.Parse(stringReader.ReadLine().ToString());
-		challangeValue.typeC = int.Parse(stringReader.ReadLine().ToString());
-		challangeValue.partA = int.Parse(stringReader.ReadLine().ToString());
-		challangeValue.partB = int.Parse(stringReader.ReadLine().ToString());
-		challangeValue.partC = int.Parse(stringReader.ReadLine().ToString());
-		challangeValue.totalCoinsAward = int.Parse(stringReader.ReadLine().ToString());
-		return challangeValue;
+		chValue.number = int.Parse(stringReader.ReadLine().ToString());
+		chValue.typeA = int.Parse(stringReader.ReadLine().ToString());
+		chValue.typeB = int.Parse(stringReader.ReadLine().ToString());
+		chValue.typeC = int.Parse(stringReader.ReadLine().ToString());
+		chValue.partA = int.Parse(stringReader.ReadLine().ToString());
+		chValue.partB = int.Parse(stringReader.ReadLine().ToString());
+		chValue.partC = int.Parse(stringReader.ReadLine().ToString());
+		chValue.totalCoinsAward = int.Parse(stringReader.ReadLine().ToString());
+		return chValue;
 	}
 
 	/// <summary>
@@ -878,9 +875,8 @@ public static class gameCenter
 	/// </summary>
 	public static int GetUpgradeLevel(int upID, float upRange, int startingRateGem, int upgradeRateGem)
 	{
-		float num = upID;
-		int num2 = Mathf.RoundToInt(Mathf.Max(1f, num / upRange));
-		return startingRateGem + upgradeRateGem * (num2 + 1) * upID;
+		int tier = Mathf.RoundToInt(Mathf.Max(1f, upID / upRange));
+		return startingRateGem + upgradeRateGem * (tier + 1) * upID;
 	}
 
 	public static void SetHighscoreDic(string str, string value)
@@ -928,15 +924,15 @@ public static class gameCenter
 	public static int getRandomRange(int start, int end)
 	{
 		end++;
-		int num = 10000;
-		int num2 = end * num;
-		int num3 = UnityEngine.Random.Range(start * num, num2);
+		int scale = 10000;
+		int drawEnd = end * scale;
+		int draw = UnityEngine.Random.Range(start * scale, drawEnd);
 		int result = start;
 		for (int i = start; i < end; i++)
 		{
-			int num4 = i * num;
-			int num5 = (i + 1) * num;
-			if (num3 >= num4 && num3 <= num5)
+			int lower = i * scale;
+			int upper = (i + 1) * scale;
+			if (draw >= lower && draw <= upper)
 			{
 				result = i;
 				break;
@@ -951,15 +947,15 @@ public static class gameCenter
 		// close together can return the same value.
 		System.Random random = new System.Random();
 		end++;
-		int num = 10000;
-		int num2 = end * num;
-		int num3 = random.Next(start * num, num2);
+		int scale = 10000;
+		int drawEnd = end * scale;
+		int draw = random.Next(start * scale, drawEnd);
 		int result = start;
 		for (int i = start; i < end; i++)
 		{
-			int num4 = i * num;
-			int num5 = (i + 1) * num;
-			if (num3 >= num4 && num3 <= num5)
+			int lower = i * scale;
+			int upper = (i + 1) * scale;
+			if (draw >= lower && draw <= upper)
 			{
 				result = i;
 				break;
@@ -974,19 +970,19 @@ public static class gameCenter
 	/// </summary>
 	public static int getRoundAuto(int number)
 	{
-		int num = 1;
+		int step = 1;
 		if (number.ToString().Length == 2)
 		{
-			num = 10;
+			step = 10;
 		}
 		if (number.ToString().Length == 3)
 		{
-			num = 10;
+			step = 10;
 		}
 		if (number.ToString().Length >= 4)
 		{
-			num = 100;
+			step = 100;
 		}
-		return (int)((float)number / (float)num) * num;
+		return (int)((float)number / step) * step;
 	}
 }
