@@ -14,12 +14,12 @@ namespace os_system
             {
                 // The first divisor that fits wins, e.g. 1920 wide takes about 1.5 and becomes
                 // 1280.
-                float num = 1f + (float)i * 0.1f;
-                if ((float)width / num <= 1280f)
+                float divisor = 1f + i * 0.1f;
+                if (width / divisor <= 1280f)
                 {
-                    width = (int)((float)width / num);
+                    width = (int)(width / divisor);
                     // Height shares the divisor to keep the aspect ratio; the int casts truncate.
-                    height = (int)((float)height / num);
+                    height = (int)(height / divisor);
                     break;
                 }
             }
@@ -32,11 +32,11 @@ namespace os_system
             int height = Screen.height;
             for (int i = 0; i < 20; i++)
             {
-                float num = 1f + (float)i * 0.1f;
-                if ((float)width / num <= 1280f)
+                float divisor = 1f + i * 0.1f;
+                if (width / divisor <= 1280f)
                 {
-                    width = (int)((float)width / num);
-                    height = (int)((float)height / num);
+                    width = (int)(width / divisor);
+                    height = (int)(height / divisor);
                     break;
                 }
             }
