@@ -76,8 +76,8 @@ public class LeaderboardScript : MonoBehaviour
             if ((keyboardFX.done) && (!keyboardFX.wasCanceled))
             {
                 string str = keyboardFX.text;
-                // Mode 0 keeps spaces; 0x19 caps the name at 25 characters.
-                str = FilterUsernameForRegestery(0, str, 0x19);
+                // Mode 0 keeps spaces; the name is capped at 25 characters.
+                str = FilterUsernameForRegestery(0, str, 25);
                 gameCenter.leaderboard.userName = str;
                 // Cleared before relaunching so the name is posted. If filtering left the name
                 // empty, LuanchLeaderboard opens the keyboard again.
@@ -268,7 +268,7 @@ public class LeaderboardScript : MonoBehaviour
 
                     // Each header adds a 20-unit gap and takes one 50-unit slot just above its
                     // first row. E.g. i 1, idx 1: header at y -50, row 1 at -100.
-                    playersMedalClone[idx - 1].GetComponent<RectTransform>().anchoredPosition3D = new Vector3(0f, (float)(-(30 + 20 * idx) - (i - 2 + idx) * 50), 0f);
+                    playersMedalClone[idx - 1].GetComponent<RectTransform>().anchoredPosition3D = new Vector3(0f, -(30 + 20 * idx) - (i - 2 + idx) * 50, 0f);
 
                     // Only the first header created records the shared reference position read by
                     // LeaderClass.FixedUpdate.
@@ -291,7 +291,7 @@ public class LeaderboardScript : MonoBehaviour
                 otherPlayerClone[ix].GetComponent<LeaderClass>().SetPlayerClass(otherPlayerValue);
                 otherPlayerClone[ix].GetComponent<RectTransform>().SetParent(this.mainParent.transform);
                 otherPlayerClone[ix].transform.localScale = new Vector3(1f, 1f, 1f);
-                otherPlayerClone[ix].GetComponent<RectTransform>().anchoredPosition3D = new Vector3(0f, (float)(-(30 + 20 * idx) - (i - 1 + idx) * 50), 0f);
+                otherPlayerClone[ix].GetComponent<RectTransform>().anchoredPosition3D = new Vector3(0f, -(30 + 20 * idx) - (i - 1 + idx) * 50, 0f);
                 otherPlayerClone[ix].SetActive(true);
 
                 if (playerValue.id == otherPlayerValue.id)
@@ -303,9 +303,9 @@ public class LeaderboardScript : MonoBehaviour
 
             // Content height is the list length plus 3 slots of 51 units, plus 20 per header. E.g.
             // 50 rows and 3 headers: 53 * 51 + 60 = 2763, anchored at -1381 (integer halving).
-            int gx = (trophyLen + 3) * 51 + (20 * idx);
-            mainParent.GetComponent<RectTransform>().sizeDelta = new Vector2(100f, (float)gx);
-            mainParent.GetComponent<RectTransform>().anchoredPosition3D = new Vector3(0f, (float)(-(gx / 2)), 0f);
+            int contentHeight = (trophyLen + 3) * 51 + (20 * idx);
+            mainParent.GetComponent<RectTransform>().sizeDelta = new Vector2(100f, contentHeight);
+            mainParent.GetComponent<RectTransform>().anchoredPosition3D = new Vector3(0f, -(contentHeight / 2), 0f);
 
             leaderboardLoaded = true;
             loading.SetActive(false);
