@@ -679,7 +679,7 @@ public class GameManager : MonoBehaviour
 
     public void OnUIRender(int id)
     {
-        GameObject _c = GameObject.Find("Canvas");
+        GameObject canvas = GameObject.Find("Canvas");
 
         // After the run has finished, the overlay mode and normal time are forced.
         if(agnoreFinishUpdate)
@@ -688,16 +688,16 @@ public class GameManager : MonoBehaviour
             OSTime.timeScale = 1f;
         }
 
-        if(_c != null)
+        if(canvas != null)
         {
             if(id == 0)
             {
-                _c.GetComponent<Canvas>().renderMode = RenderMode.ScreenSpaceCamera;
+                canvas.GetComponent<Canvas>().renderMode = RenderMode.ScreenSpaceCamera;
             }
 
             if(id == 1)
             {
-                _c.GetComponent<Canvas>().renderMode = RenderMode.ScreenSpaceOverlay;
+                canvas.GetComponent<Canvas>().renderMode = RenderMode.ScreenSpaceOverlay;
             }
         }
     }
@@ -1133,9 +1133,9 @@ public class GameManager : MonoBehaviour
             }
 
             // The fullscreen banner is only set up once the tutorial step is past 8.
-            int chack = PlayerPrefs.GetInt("leHelper", -1);
+            int helpStep = PlayerPrefs.GetInt("leHelper", -1);
 
-            if(AdadPlugin.adadBannerView != null && chack > 8)
+            if(AdadPlugin.adadBannerView != null && helpStep > 8)
             {
                 AdadPlugin.adadBannerView.SetupFullscreenBanner();
             }
@@ -1157,20 +1157,20 @@ public class GameManager : MonoBehaviour
             // ≈ 929.1, giving 920. With 6 it is ≈ 1292.7, giving 1200.
             float coinsF = ((coinsUpgrade / 30f) * 1000 * ((coinsUpgrade + 1) / 1.1f)) + 20f;
 
-            int _f = 10;
+            int roundTo = 10;
 
             // Below four digits the price is rounded down to a multiple of 10; from four digits
             // on, to a multiple of 100.
             if(((int)coinsF).ToString().Length < 4)
             {
-                _f = 10;
+                roundTo = 10;
             }
             else
             {
-                _f = 100;
+                roundTo = 100;
             }
             
-            coins = (int)(coinsF / _f) * _f;
+            coins = (int)(coinsF / roundTo) * roundTo;
             return coins;
         }
     }
@@ -1455,10 +1455,9 @@ public class GameManager : MonoBehaviour
     {
         if(id == 0 && slowmotionButton.interactable && gameCenter.items.slowMotionItem > 0)
         {
-            float newTimeScaleShow = 0.0f;
             // Slow-motion scale is 0.4 / targetSpeed, clamped to 0.2..0.5. A targetSpeed of 0.5
             // gives 0.5, 1.6 gives 0.25, and 2.5 gives 0.2. So a faster bar gets slowed harder.
-            newTimeScaleShow = Mathf.Min((Mathf.Max((0.4f / targetSpeed), 0.2f)), 0.5f);
+            float newTimeScaleShow = Mathf.Min((Mathf.Max((0.4f / targetSpeed), 0.2f)), 0.5f);
             OSTime.timeScale = newTimeScaleShow;
 
             slowmotionRevive.fillAmount = 0;
