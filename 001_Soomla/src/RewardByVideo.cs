@@ -113,8 +113,7 @@ public class RewardByVideo : MonoBehaviour {
 	
 	static int getAdGems{
 		get{
-			int gems = 300;
-			return gems;
+			return 300;
 		}
 	}
 	static int getAdGemsFinal{
@@ -142,12 +141,12 @@ public class RewardByVideo : MonoBehaviour {
 	public void WatchingVideo(){
 		TaplighManager.instanc.InitializVideoX2 (adAlarm);
 		Debug.Log (gameCenter.InLevelCoin * 2);
-		float a = gameCenter.InLevelCoin * 2;
-		if (a == 0) {
+		float doubleCoins = gameCenter.InLevelCoin * 2;
+		if (doubleCoins == 0) {
 			TaplighManager.instanc.LoadAd ("2");
 		} 
 		else {
-			TaplighManager.instanc.LoadAd (a.ToString());
+			TaplighManager.instanc.LoadAd (doubleCoins.ToString());
 		}
 	}
 	public void LaunchVideoForce(){

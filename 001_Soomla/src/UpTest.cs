@@ -31,12 +31,10 @@ public class UpTest : MonoBehaviour {
 		}
 	}
 	public int GetGemsInUpgrades(int upID, float upRange, int startingRateGem, int upgradeRateGem){
-		float d1 = upID;
 		// Tier is round(max(1, upID/upRange)). Cost is start + rate*(tier+1)*upID. E.g. upID 1,
 		// range 1.05, start 20, rate 10: tier 1, cost 40.
-		int t1 = Mathf.RoundToInt(Mathf.Max(1f, d1/upRange));
-		int e1 = startingRateGem + (upgradeRateGem * (t1 + 1) * upID);
-		return e1;
+		int tier = Mathf.RoundToInt(Mathf.Max(1f, upID/upRange));
+		return startingRateGem + (upgradeRateGem * (tier + 1) * upID);
 	}
 
 	public int GetTotalGemsInUpgrade(int upID, float upRange, int startingRateGem, int upgradeRateGem){
@@ -45,10 +43,9 @@ public class UpTest : MonoBehaviour {
 		// upID of 0 or less gives 0.
 		for (int i = 0; i < upID; i++) {
 			
-			float d1 = i;
-			int t1 = Mathf.RoundToInt(Mathf.Max(1f, d1/upRange));
-			int e1 = startingRateGem + (upgradeRateGem * (t1 + 1) * i);
-			TotalBonusCoin+=e1;
+			int tier = Mathf.RoundToInt(Mathf.Max(1f, i/upRange));
+			int cost = startingRateGem + (upgradeRateGem * (tier + 1) * i);
+			TotalBonusCoin+=cost;
 		}
 		return TotalBonusCoin;
 	}

@@ -349,16 +349,16 @@ public class UpgradeMenu : MonoBehaviour {
 	/// </summary>
 	int itemsUpgradeLevel {
 		get{
-			int gunLevel = 0;
+			int itemLevel = 0;
 			
 			
-			if(shopStore.itemID == 2) gunLevel = gameCenter.items.slowMotionItem_upgrade;
+			if(shopStore.itemID == 2) itemLevel = gameCenter.items.slowMotionItem_upgrade;
 
-			if(shopStore.itemID == 3) gunLevel = gameCenter.items.headshotItem_upgrade;
+			if(shopStore.itemID == 3) itemLevel = gameCenter.items.headshotItem_upgrade;
 
-			if(shopStore.itemID == 4) gunLevel = gameCenter.items.bulletproofItem_upgrade;
+			if(shopStore.itemID == 4) itemLevel = gameCenter.items.bulletproofItem_upgrade;
 
-			return gunLevel;
+			return itemLevel;
 		}
 		set{
 
