@@ -408,12 +408,9 @@ public class ChallangeScript : MonoBehaviour {
 	{
 		for (int i = 0; i < buildNewChallanges.Length; i++) {			
 			if (buildNewChallanges [i].challangeEnabled) {
-				challangeValue chValue = new challangeValue();
-
-
 				yield return new WaitForSeconds (0.25f);
 
-				chValue = gameCenter.GetChallangesStore(i);
+				challangeValue chValue = gameCenter.GetChallangesStore(i);
 
 				gameChallange [i].toggleIsEnabled.isOn = true;
 				gameChallange [i].challagneFull.SetActive(true);
@@ -431,9 +428,7 @@ public class ChallangeScript : MonoBehaviour {
 
 		for (int i = 0; i < buildNewChallanges.Length; i++) {			
 			if (buildNewChallanges [i].challangeEnabled) {
-				challangeValue chValue = new challangeValue();
-
-				chValue = gameCenter.GetChallangesStore(i);
+				challangeValue chValue = gameCenter.GetChallangesStore(i);
 
 				gameChallange [i].toggleIsEnabled.isOn = false;
 				gameChallange [i].challagneFull.SetActive(false);
@@ -477,92 +472,85 @@ public class ChallangeScript : MonoBehaviour {
 
     gEvetnts RunPartA(int id, gEvetnts chValue)
     {
-        // The new instance is discarded: the passed object is modified and returned, so calls
-        // chain on one gEvetnts.
-        gEvetnts getChValue = new gEvetnts();
-        getChValue = chValue;
+        // The passed object is modified and returned, so calls chain on one gEvetnts.
         if (id == 0)
         {
-            getChValue.consecutiveShooting = true;
+            chValue.consecutiveShooting = true;
         }
         if(id == 1)
         {
-            getChValue.canHeadshot = true;
+            chValue.canHeadshot = true;
         }
         if(id == 2)
         {
-            getChValue.withoutWrongInShooting = true;
+            chValue.withoutWrongInShooting = true;
         }
         if(id == 3)
         {
-            getChValue.withoutPlayerDamage = true;
+            chValue.withoutPlayerDamage = true;
         }
 
-        return getChValue;
+        return chValue;
     }
 
     gEvetnts RunPartB(int id, gEvetnts chValue)
     {
-        gEvetnts getChValue = new gEvetnts();
-        getChValue = chValue;
         if (id == 4)
         {
-            getChValue.withoutUsingSlowmotionItem = true;
+            chValue.withoutUsingSlowmotionItem = true;
         }
         if (id == 5)
         {
-            getChValue.withUsingSlowmotionItem = true;
+            chValue.withUsingSlowmotionItem = true;
         }
         if (id == 6)
         {
-            getChValue.withoutUsingKillingEnemiesItem = true;
+            chValue.withoutUsingKillingEnemiesItem = true;
         }
         if (id == 7)
         {
-            getChValue.withUsingKillingEnemiesItem = true;
+            chValue.withUsingKillingEnemiesItem = true;
         }
         if (id == 8)
         {
-            getChValue.withoutUsingHeadshotItem = true;
+            chValue.withoutUsingHeadshotItem = true;
         }
         if (id == 9)
         {
-            getChValue.withUsingHeadshotItem = true;
+            chValue.withUsingHeadshotItem = true;
         }
         if (id == 10)
         {
-            getChValue.withoutUsingBulletproofItem = true;
+            chValue.withoutUsingBulletproofItem = true;
         }
         if (id == 11)
         {
-            getChValue.withUsingBulletproofItem = true;
+            chValue.withUsingBulletproofItem = true;
         }
 
-        return getChValue;
+        return chValue;
     }
 
     gEvetnts RunPartC(int id, gEvetnts chValue)
     {
-        gEvetnts getChValue = new gEvetnts();
-        getChValue = chValue;
         if (id == 12)
         {
-            getChValue.SVDGunSelection = true;
+            chValue.SVDGunSelection = true;
         }
         if (id == 13)
         {
-            getChValue.scoutRifleGunSelection = true;
+            chValue.scoutRifleGunSelection = true;
         }
         if (id == 14)
         {
-            getChValue.QBU88GunSelection = true;
+            chValue.QBU88GunSelection = true;
         }
         if (id == 15)
         {
-            getChValue.SteyrHs50GunSelection = true;
+            chValue.SteyrHs50GunSelection = true;
         }
 
-        return getChValue;
+        return chValue;
     }
 
 
