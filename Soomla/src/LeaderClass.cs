@@ -32,17 +32,17 @@ public class LeaderClass : MonoBehaviour
     /// </summary>
     public void SetPlayerClass(playerRankValue playerValue)
     {
-        this.playerClass.id = playerValue.id;
-        this.playerClass.rank.text = playerValue.rank.ToString();
-        this.playerClass.trophy.sprite = playerValue.trophy;
-        this.playerClass.name.text = playerValue.name;
-        this.playerClass.name.updateText = true;
-        this.playerClass.score.text = playerValue.score.ToString();
+        playerClass.id = playerValue.id;
+        playerClass.rank.text = playerValue.rank.ToString();
+        playerClass.trophy.sprite = playerValue.trophy;
+        playerClass.name.text = playerValue.name;
+        playerClass.name.updateText = true;
+        playerClass.score.text = playerValue.score.ToString();
 
-        if (this.storeEffect)
+        if (storeEffect)
             RemoveShadow();
 
-        this.storeEffect = false;
+        storeEffect = false;
     }
 
     /// <summary>
@@ -51,29 +51,29 @@ public class LeaderClass : MonoBehaviour
     /// </summary>
     public void AddShadow()
     {
-        this.playerClass.rank.gameObject.AddComponent<Shadow>();
-        this.playerClass.rank.gameObject.AddComponent<Outline>();
-        this.playerClass.rank.gameObject.GetComponent<Text>().fontSize = 30;
-        base.GetComponent<Image>().color = new Color(1f, 1f, 0f, 0.5019608f);
-        this.playerClass.name.gameObject.GetComponent<Text>().fontSize = 24;
-        base.GetComponent<RectTransform>().sizeDelta = new Vector2(base.GetComponent<RectTransform>().sizeDelta.x, 50f);
-        this.playerClass.score.gameObject.AddComponent<Shadow>();
-        this.playerClass.score.gameObject.AddComponent<Outline>();
-        this.playerClass.score.gameObject.GetComponent<Text>().fontSize = 40;
-        this.storeEffect = true;
+        playerClass.rank.gameObject.AddComponent<Shadow>();
+        playerClass.rank.gameObject.AddComponent<Outline>();
+        playerClass.rank.gameObject.GetComponent<Text>().fontSize = 30;
+        GetComponent<Image>().color = new Color(1f, 1f, 0f, 0.5019608f);
+        playerClass.name.gameObject.GetComponent<Text>().fontSize = 24;
+        GetComponent<RectTransform>().sizeDelta = new Vector2(GetComponent<RectTransform>().sizeDelta.x, 50f);
+        playerClass.score.gameObject.AddComponent<Shadow>();
+        playerClass.score.gameObject.AddComponent<Outline>();
+        playerClass.score.gameObject.GetComponent<Text>().fontSize = 40;
+        storeEffect = true;
     }
 
     public void RemoveShadow()
     {
-        Destroy(this.playerClass.rank.gameObject.GetComponent<Shadow>());
-        Destroy(this.playerClass.rank.gameObject.GetComponent<Outline>());
-        this.playerClass.rank.gameObject.GetComponent<Text>().fontSize = 24;
-        this.playerClass.name.gameObject.GetComponent<Text>().fontSize = 20;
-        base.GetComponent<RectTransform>().sizeDelta = new Vector2(base.GetComponent<RectTransform>().sizeDelta.x, 40f);
-        base.GetComponent<Image>().color = new Color(0.09803922f, 0.09803922f, 0.09803922f, 0.6862745f);
-        Destroy(this.playerClass.score.gameObject.GetComponent<Shadow>());
-        Destroy(this.playerClass.score.gameObject.GetComponent<Outline>());
-        this.playerClass.score.gameObject.GetComponent<Text>().fontSize = 24;
+        Destroy(playerClass.rank.gameObject.GetComponent<Shadow>());
+        Destroy(playerClass.rank.gameObject.GetComponent<Outline>());
+        playerClass.rank.gameObject.GetComponent<Text>().fontSize = 24;
+        playerClass.name.gameObject.GetComponent<Text>().fontSize = 20;
+        GetComponent<RectTransform>().sizeDelta = new Vector2(GetComponent<RectTransform>().sizeDelta.x, 40f);
+        GetComponent<Image>().color = new Color(0.09803922f, 0.09803922f, 0.09803922f, 0.6862745f);
+        Destroy(playerClass.score.gameObject.GetComponent<Shadow>());
+        Destroy(playerClass.score.gameObject.GetComponent<Outline>());
+        playerClass.score.gameObject.GetComponent<Text>().fontSize = 24;
     }
 
     /// <summary>
@@ -82,32 +82,32 @@ public class LeaderClass : MonoBehaviour
     /// </summary>
     public void OnMedals(int cupID, int typeRankID, Sprite spCup)
     {
-        this.playersMedals.mainCuxpSprite.sprite = spCup;
+        playersMedals.mainCuxpSprite.sprite = spCup;
 
-        for (int index = 0; index < Mathf.Max(this.playersMedals.cupNames.Length, this.playersMedals.cupTypes.Length); ++index)
+        for (int index = 0; index < Mathf.Max(playersMedals.cupNames.Length, playersMedals.cupTypes.Length); ++index)
         {
-            if (this.playersMedals.cupNames.Length > index)
-                this.playersMedals.cupNames[index].SetActive(false);
+            if (playersMedals.cupNames.Length > index)
+                playersMedals.cupNames[index].SetActive(false);
 
-            if (this.playersMedals.cupTypes.Length > index)
-                this.playersMedals.cupTypes[index].SetActive(false);
+            if (playersMedals.cupTypes.Length > index)
+                playersMedals.cupTypes[index].SetActive(false);
         }
 
-        this.playersMedals.cupNames[cupID].SetActive(true);
-        this.playersMedals.cupTypes[typeRankID].SetActive(true);
+        playersMedals.cupNames[cupID].SetActive(true);
+        playersMedals.cupTypes[typeRankID].SetActive(true);
     }
 
     public void SetStart()
     {
         // lastPos is static, so this one point is shared by every row and header.
-        lastPos = base.transform.position;
+        lastPos = transform.position;
     }
 
     public bool xxc = false;
     public void FixedUpdate()
     {
         if (xxc)
-            Debug.Log(base.transform.position.y + " , " + lastPos.y + " , " + Mathf.Abs(base.transform.position.y - lastPos.y) + " , " + (base.transform.position.y - lastPos.y));
+            Debug.Log(transform.position.y + " , " + lastPos.y + " , " + Mathf.Abs(transform.position.y - lastPos.y) + " , " + (transform.position.y - lastPos.y));
 
         // Visuals stay on within 400 of the shared point's y while in game, and within 7
         // otherwise.
@@ -118,17 +118,17 @@ public class LeaderClass : MonoBehaviour
         else
             moveThreshold = 7f;
 
-        if (Mathf.Abs(base.transform.position.y - lastPos.y) < moveThreshold)
+        if (Mathf.Abs(transform.position.y - lastPos.y) < moveThreshold)
         {
             // leaderAct makes the panels toggle only when the state changes, not on every step.
             if (!leaderAct)
             {
                 bool role = true;
 
-                foreach (GameObject x in this.optimizePanel)
+                foreach (GameObject x in optimizePanel)
                     x.SetActive(role);
 
-                base.GetComponent<Image>().enabled = role;
+                GetComponent<Image>().enabled = role;
                 leaderAct = true;
             }
         }
@@ -138,10 +138,10 @@ public class LeaderClass : MonoBehaviour
             {
                 bool role = false;
 
-                foreach (GameObject x in this.optimizePanel)
+                foreach (GameObject x in optimizePanel)
                     x.SetActive(role);
 
-                base.GetComponent<Image>().enabled = role;
+                GetComponent<Image>().enabled = role;
                 leaderAct = false;
             }
         }

@@ -197,20 +197,20 @@ public class LeaderboardScript : MonoBehaviour
             int receivedTrophyID = int.Parse(strReaderX.ReadLine().ToString());
             // A received trophy id is adopted only if it indexes both playerTrophy and
             // trophyButton.
-            if (receivedTrophyID >= 0 && receivedTrophyID < this.playerTrophy.Length && receivedTrophyID < this.trophyButton.Length)
-                this.trophyID = receivedTrophyID;
+            if (receivedTrophyID >= 0 && receivedTrophyID < playerTrophy.Length && receivedTrophyID < trophyButton.Length)
+                trophyID = receivedTrophyID;
             int trophyLen = Mathf.Max(0, int.Parse(strReaderX.ReadLine().ToString()));
 
-            Debug.Log(this.trophyButton.Length);
+            Debug.Log(trophyButton.Length);
             // E.g. list length 50 with 4 trophy buttons: a rank above 150 shows the out-of-ranking
             // panel.
-            if (playerValue.rank > trophyLen * (this.trophyButton.Length - 1))
-                this.outInRanking.SetActive(true);
+            if (playerValue.rank > trophyLen * (trophyButton.Length - 1))
+                outInRanking.SetActive(true);
             else
-                this.outInRanking.SetActive(false);
+                outInRanking.SetActive(false);
 
-            this.outRank.text = playerValue.rank.ToString();
-            this.outScore.text = playerValue.score.ToString();
+            outRank.text = playerValue.rank.ToString();
+            outScore.text = playerValue.score.ToString();
 
             playerRankValue otherPlayerValue = default(playerRankValue);
             int idx = 0;
@@ -218,14 +218,14 @@ public class LeaderboardScript : MonoBehaviour
 
             // Sized from the first response only. Later loads reuse the same number of rows
             // whatever length the server sends.
-            if (this.otherPlayerClone == null)
-                this.otherPlayerClone = new GameObject[trophyLen];
+            if (otherPlayerClone == null)
+                otherPlayerClone = new GameObject[trophyLen];
 
             // Only slots 0 to 2 are filled, one per medal group.
-            if (this.playersMedalClone == null)
-                this.playersMedalClone = new GameObject[4];
+            if (playersMedalClone == null)
+                playersMedalClone = new GameObject[4];
 
-            for (int i = 1; i <= this.otherPlayerClone.Length; ++i)
+            for (int i = 1; i <= otherPlayerClone.Length; ++i)
             {
                 otherPlayerValue = default(playerRankValue);
                 int ix = i - 1;
@@ -260,10 +260,10 @@ public class LeaderboardScript : MonoBehaviour
                     rankID = 1;
 
                     if (playersMedalClone[idx - 1] == null)
-                        playersMedalClone[idx - 1] = Instantiate(this.playerMedals);
+                        playersMedalClone[idx - 1] = Instantiate(playerMedals);
 
-                    playersMedalClone[idx - 1].GetComponent<LeaderClass>().OnMedals(this.trophyID, Mathf.Max(0, idx - 1), playerTrophy[this.trophyID]);
-                    playersMedalClone[idx - 1].GetComponent<RectTransform>().SetParent(this.mainParent.transform);
+                    playersMedalClone[idx - 1].GetComponent<LeaderClass>().OnMedals(trophyID, Mathf.Max(0, idx - 1), playerTrophy[trophyID]);
+                    playersMedalClone[idx - 1].GetComponent<RectTransform>().SetParent(mainParent.transform);
                     playersMedalClone[idx - 1].transform.localScale = new Vector3(1f, 1f, 1f);
 
                     // Each header adds a 20-unit gap and takes one 50-unit slot just above its
@@ -289,7 +289,7 @@ public class LeaderboardScript : MonoBehaviour
 
                 otherPlayerValue.trophy = playerTrophy[trophyID];
                 otherPlayerClone[ix].GetComponent<LeaderClass>().SetPlayerClass(otherPlayerValue);
-                otherPlayerClone[ix].GetComponent<RectTransform>().SetParent(this.mainParent.transform);
+                otherPlayerClone[ix].GetComponent<RectTransform>().SetParent(mainParent.transform);
                 otherPlayerClone[ix].transform.localScale = new Vector3(1f, 1f, 1f);
                 otherPlayerClone[ix].GetComponent<RectTransform>().anchoredPosition3D = new Vector3(0f, -(30 + 20 * idx) - (i - 1 + idx) * 50, 0f);
                 otherPlayerClone[ix].SetActive(true);
