@@ -281,35 +281,35 @@ public static class gameCenter
 		{
 			get
 			{
-				valueMinMax valueMinMax = new valueMinMax();
+				valueMinMax duration = new valueMinMax();
 				switch (slowMotionItem_upgrade)
 				{
 				case 0:
-					valueMinMax.minValue = 3;
-					valueMinMax.maxValue = 4f;
-					return valueMinMax;
+					duration.minValue = 3;
+					duration.maxValue = 4f;
+					return duration;
 				case 1:
-					valueMinMax.minValue = 4;
-					valueMinMax.maxValue = 5f;
-					return valueMinMax;
+					duration.minValue = 4;
+					duration.maxValue = 5f;
+					return duration;
 				case 2:
-					valueMinMax.minValue = 5;
-					valueMinMax.maxValue = 7f;
-					return valueMinMax;
+					duration.minValue = 5;
+					duration.maxValue = 7f;
+					return duration;
 				case 3:
-					valueMinMax.minValue = 7;
-					valueMinMax.maxValue = 10f;
-					return valueMinMax;
+					duration.minValue = 7;
+					duration.maxValue = 10f;
+					return duration;
 				case 4:
-					valueMinMax.minValue = 10;
-					valueMinMax.maxValue = 13f;
-					return valueMinMax;
+					duration.minValue = 10;
+					duration.maxValue = 13f;
+					return duration;
 				case 5:
-					valueMinMax.minValue = 13;
-					valueMinMax.maxValue = -1f;
-					return valueMinMax;
+					duration.minValue = 13;
+					duration.maxValue = -1f;
+					return duration;
 				default:
-					return valueMinMax;
+					return duration;
 				}
 			}
 		}
@@ -318,35 +318,35 @@ public static class gameCenter
 		{
 			get
 			{
-				valueMinMax valueMinMax = new valueMinMax();
+				valueMinMax duration = new valueMinMax();
 				switch (headshotItem_upgrade)
 				{
 				case 0:
-					valueMinMax.minValue = 4;
-					valueMinMax.maxValue = 5f;
-					return valueMinMax;
+					duration.minValue = 4;
+					duration.maxValue = 5f;
+					return duration;
 				case 1:
-					valueMinMax.minValue = 5;
-					valueMinMax.maxValue = 7f;
-					return valueMinMax;
+					duration.minValue = 5;
+					duration.maxValue = 7f;
+					return duration;
 				case 2:
-					valueMinMax.minValue = 7;
-					valueMinMax.maxValue = 10f;
-					return valueMinMax;
+					duration.minValue = 7;
+					duration.maxValue = 10f;
+					return duration;
 				case 3:
-					valueMinMax.minValue = 10;
-					valueMinMax.maxValue = 13f;
-					return valueMinMax;
+					duration.minValue = 10;
+					duration.maxValue = 13f;
+					return duration;
 				case 4:
-					valueMinMax.minValue = 13;
-					valueMinMax.maxValue = 16f;
-					return valueMinMax;
+					duration.minValue = 13;
+					duration.maxValue = 16f;
+					return duration;
 				case 5:
-					valueMinMax.minValue = 16;
-					valueMinMax.maxValue = -1f;
-					return valueMinMax;
+					duration.minValue = 16;
+					duration.maxValue = -1f;
+					return duration;
 				default:
-					return valueMinMax;
+					return duration;
 				}
 			}
 		}
@@ -355,35 +355,35 @@ public static class gameCenter
 		{
 			get
 			{
-				valueMinMax valueMinMax = new valueMinMax();
+				valueMinMax duration = new valueMinMax();
 				switch (bulletproofItem_upgrade)
 				{
 				case 0:
-					valueMinMax.minValue = 5;
-					valueMinMax.maxValue = 6f;
-					return valueMinMax;
+					duration.minValue = 5;
+					duration.maxValue = 6f;
+					return duration;
 				case 1:
-					valueMinMax.minValue = 6;
-					valueMinMax.maxValue = 8f;
-					return valueMinMax;
+					duration.minValue = 6;
+					duration.maxValue = 8f;
+					return duration;
 				case 2:
-					valueMinMax.minValue = 8;
-					valueMinMax.maxValue = 10f;
-					return valueMinMax;
+					duration.minValue = 8;
+					duration.maxValue = 10f;
+					return duration;
 				case 3:
-					valueMinMax.minValue = 10;
-					valueMinMax.maxValue = 13f;
-					return valueMinMax;
+					duration.minValue = 10;
+					duration.maxValue = 13f;
+					return duration;
 				case 4:
-					valueMinMax.minValue = 13;
-					valueMinMax.maxValue = 16f;
-					return valueMinMax;
+					duration.minValue = 13;
+					duration.maxValue = 16f;
+					return duration;
 				case 5:
-					valueMinMax.minValue = 16;
-					valueMinMax.maxValue = -1f;
-					return valueMinMax;
+					duration.minValue = 16;
+					duration.maxValue = -1f;
+					return duration;
 				default:
-					return valueMinMax;
+					return duration;
 				}
 			}
 		}
